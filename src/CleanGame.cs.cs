@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using System.Drawing;
+using CleanGame;
 using RuleType = System.Collections.Generic.IList<short[]>;
 
 /// <summary>
@@ -129,7 +130,7 @@ public class Solidity
 
             new SolidityMapping[]
             {
-                new SolidityMapping(TileCategoryName.Solid, SolidTileShape.Value ), 
+                new SolidityMapping(TileCategoryName.None, SolidTileShape.Value ), 
 
                 new SolidityMapping(TileCategoryName.Uphill, UphillTileShape.Value ), 
 
@@ -149,13 +150,13 @@ public class Solidity
 
         );
 
-        // Solid is listed first, so a tile that is also in a slope or top-solid category still
-        // collides as fully solid.
+        // None, the category of the plainly solid tiles, is listed first, so a tile that is also
+        // in a slope or top-solid category still collides as fully solid.
         m_Standard = new Solidity( 
 
             new SolidityMapping[]
             {
-                new SolidityMapping(TileCategoryName.Solid, SolidTileShape.Value ), 
+                new SolidityMapping(TileCategoryName.None, SolidTileShape.Value ), 
 
                 new SolidityMapping(TileCategoryName.Uphill, UphillTileShape.Value ), 
 

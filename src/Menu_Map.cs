@@ -1,3 +1,6 @@
+using CleanGame;
+using Maps;
+
 [System.Serializable]
 public class Menu_Map : MapBase
 {

@@ -1,4 +1,5 @@
 using System;
+using CleanGame;
 
 /// <summary>
 /// Heads-up overlay drawn over the play screen: a main layer of counters, a one-tile layer showing

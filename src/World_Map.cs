@@ -1,4 +1,5 @@
 using System;
+using CleanGame;
 
 /// <summary>
 /// World map: a fixed background, a scrolling grass layer and a main layer where the player walks

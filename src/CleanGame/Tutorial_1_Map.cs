@@ -3,9 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using OpenTK;
 using OpenTK.Input;
-using CleanGame.Layers;
-using CleanGame.Sprites;
-using CleanGame.Rules;
 
 namespace CleanGame
 {

@@ -1,9 +1,7 @@
   using System;
   using System.Drawing;
-  using Game;
-  using DirectEngine;
   using Sprites;
-  using Tilesets;
+  using CleanGame;
 
   namespace Maps
   {

@@ -1,0 +1,22 @@
+using System;
+
+namespace CleanGame
+{
+    /// <summary>
+    /// Solid in the right half of a downhill slope, over the lower half of the cell.
+    /// </summary>
+    [Serializable]
+    public class DownhillRightTileShape : TileShape
+    {
+        private static DownhillRightTileShape m_Value = new DownhillRightTileShape();
+
+        private DownhillRightTileShape()
+        {
+        }
+
+        public static DownhillRightTileShape Value
+        {
+            get { return m_Value; }
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using System;
+
+namespace CleanGame
+{
+    /// <summary>
+    /// Solid in the cell's top edge, solid only to a sprite landing on it from above.
+    /// </summary>
+    [Serializable]
+    public class TopSolidTileShape : TileShape
+    {
+        private static TopSolidTileShape m_Value = new TopSolidTileShape();
+
+        private TopSolidTileShape()
+        {
+        }
+
+        public static TopSolidTileShape Value
+        {
+            get { return m_Value; }
+        }
+    }
+}

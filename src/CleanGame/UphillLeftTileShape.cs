@@ -1,0 +1,22 @@
+using System;
+
+namespace CleanGame
+{
+    /// <summary>
+    /// Solid in the left half of an uphill slope, over the lower half of the cell.
+    /// </summary>
+    [Serializable]
+    public class UphillLeftTileShape : TileShape
+    {
+        private static UphillLeftTileShape m_Value = new UphillLeftTileShape();
+
+        private UphillLeftTileShape()
+        {
+        }
+
+        public static UphillLeftTileShape Value
+        {
+            get { return m_Value; }
+        }
+    }
+}

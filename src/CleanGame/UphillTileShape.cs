@@ -1,0 +1,22 @@
+using System;
+
+namespace CleanGame
+{
+    /// <summary>
+    /// Solid in a slope rising from the bottom-left to the top-right corner.
+    /// </summary>
+    [Serializable]
+    public class UphillTileShape : TileShape
+    {
+        private static UphillTileShape m_Value = new UphillTileShape();
+
+        private UphillTileShape()
+        {
+        }
+
+        public static UphillTileShape Value
+        {
+            get { return m_Value; }
+        }
+    }
+}

@@ -1,0 +1,79 @@
+using System;
+using System.Drawing;
+using CleanGame;
+
+namespace Sprites
+{
+    /// <summary>
+    /// The blast of a bomb, rocket or explosive crate.
+    /// </summary>
+    [Serializable]
+    public class Explosion : SpriteBase
+    {
+        private static SpriteState[] m_SpriteStates = null;
+
+        public enum State
+        {
+            Main
+        }
+
+        public Explosion(LayerBase layer, double x, double y, double dx, double dy, State state, int frame,
+            bool active, Display disp, Solidity solidity, int color)
+            : base(layer, x, y, dx, dy, (int)state, frame, active, solidity, color)
+        {
+            if (m_SpriteStates == null)
+            {
+                InitializeStates(disp);
+            }
+        }
+
+        public Explosion(LayerBase layer, double x, double y, double dx, double dy, int state,
+            int frame, bool active, Display disp, Solidity solidity, int color, bool dynamic)
+            : this(layer, x, y, dx, dy, (State)state, frame, active, disp, solidity, color)
+        {
+            if (dynamic)
+            {
+                ParentLayer.m_Sprites.Add(this);
+                ParentLayer.m_SpriteCategories.Enemies.Add(this);
+                ParentLayer.m_SpriteCategories.Igniters.Add(this);
+            }
+        }
+
+        public override SpriteState this[int state]
+        {
+            get { return m_SpriteStates[state]; }
+        }
+
+        public override int SolidWidth
+        {
+            get { return m_SpriteStates[state].SolidWidth; }
+        }
+
+        public override int SolidHeight
+        {
+            get { return m_SpriteStates[state].SolidHeight; }
+        }
+
+        public override void ClearParameters()
+        {
+        }
+
+        public override void RemoveFromCategories()
+        {
+            ParentLayer.m_SpriteCategories.Enemies.Remove(this);
+            ParentLayer.m_SpriteCategories.Igniters.Remove(this);
+        }
+
+        private static void InitializeStates(Display disp)
+        {
+            m_SpriteStates = new SpriteState[1];
+            Frameset frameset = Frameset.GetFrameset("ExplosionFrames", disp);
+            Rectangle bounds = new Rectangle(0, 0, 48, 48);
+            m_SpriteStates[0] = new SpriteState(48, 48, frameset, bounds, new TileFrame(1, 0));
+        }
+
+        protected override void ExecuteRules()
+        {
+        }
+    }
+}

@@ -1,0 +1,89 @@
+using System;
+using System.Drawing;
+using CleanGame;
+
+namespace Sprites
+{
+    /// <summary>
+    /// An enemy that sits facing the nearest player and jumps toward it when its wait is over.
+    /// </summary>
+    [Serializable]
+    public class Jumper : SpriteBase
+    {
+        private static SpriteState[] m_SpriteStates = null;
+
+        public int JumpWait;
+        public int WaitTimer;
+        public int TargetIndex;
+
+        public enum State
+        {
+            Right,
+            Left
+        }
+
+        public Jumper(LayerBase layer, double x, double y, double dx, double dy, State state, int frame,
+            bool active, Display disp, Solidity solidity, int color, int JumpWait, int WaitTimer, int TargetIndex)
+            : base(layer, x, y, dx, dy, (int)state, frame, active, solidity, color)
+        {
+            this.JumpWait = JumpWait;
+            this.WaitTimer = WaitTimer;
+            this.TargetIndex = TargetIndex;
+            if (m_SpriteStates == null)
+            {
+                InitializeStates(disp);
+            }
+        }
+
+        public Jumper(LayerBase layer, double x, double y, double dx, double dy, int state,
+            int frame, bool active, Display disp, Solidity solidity, int color, bool dynamic)
+            : this(layer, x, y, dx, dy, (State)state, frame, active, disp, solidity, color, 0, 0, 0)
+        {
+            if (dynamic)
+            {
+                ParentLayer.m_Sprites.Add(this);
+                ParentLayer.m_SpriteCategories.Enemies.Add(this);
+            }
+        }
+
+        public override SpriteState this[int state]
+        {
+            get { return m_SpriteStates[state]; }
+        }
+
+        public override int SolidWidth
+        {
+            get { return m_SpriteStates[state].SolidWidth; }
+        }
+
+        public override int SolidHeight
+        {
+            get { return m_SpriteStates[state].SolidHeight; }
+        }
+
+        public override void ClearParameters()
+        {
+            JumpWait = 0;
+            WaitTimer = 0;
+            TargetIndex = 0;
+        }
+
+        public override void RemoveFromCategories()
+        {
+            ParentLayer.m_SpriteCategories.Enemies.Remove(this);
+        }
+
+        private static void InitializeStates(Display disp)
+        {
+            m_SpriteStates = new SpriteState[2];
+            Frameset frameset = Frameset.GetFrameset("JumperFrames", disp);
+            Rectangle bounds = new Rectangle(0, 0, 24, 24);
+            m_SpriteStates[0] = new SpriteState(24, 24, frameset, bounds, new TileFrame(1, 0));
+            m_SpriteStates[1] = new SpriteState(24, 24, frameset, bounds, new TileFrame(1, 1));
+        }
+
+        protected override void ExecuteRules()
+        {
+        }
+    }
+}
