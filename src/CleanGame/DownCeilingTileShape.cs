@@ -18,5 +18,15 @@ namespace CleanGame
         {
             get { return m_Value; }
         }
+
+        public override int GetTop(int x, int width, int height)
+        {
+            return 0;
+        }
+
+        public override int GetBottom(int x, int width, int height)
+        {
+            return (x + 1) * height / width;
+        }
     }
 }

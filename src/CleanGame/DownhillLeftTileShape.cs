@@ -18,5 +18,10 @@ namespace CleanGame
         {
             get { return m_Value; }
         }
+
+        public override int GetTop(int x, int width, int height)
+        {
+            return x * height / (2 * width);
+        }
     }
 }

@@ -18,5 +18,20 @@ namespace CleanGame
         {
             get { return m_Value; }
         }
+
+        public override int GetTop(int x, int width, int height)
+        {
+            return height / 2;
+        }
+
+        public override int GetBottom(int x, int width, int height)
+        {
+            return height / 2 + 1;
+        }
+
+        public override bool OnlyFromAbove
+        {
+            get { return true; }
+        }
     }
 }

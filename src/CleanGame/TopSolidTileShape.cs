@@ -18,5 +18,20 @@ namespace CleanGame
         {
             get { return m_Value; }
         }
+
+        public override int GetTop(int x, int width, int height)
+        {
+            return 0;
+        }
+
+        public override int GetBottom(int x, int width, int height)
+        {
+            return 1;
+        }
+
+        public override bool OnlyFromAbove
+        {
+            get { return true; }
+        }
     }
 }
