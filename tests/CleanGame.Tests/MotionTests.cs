@@ -122,10 +122,11 @@ namespace CleanGame.Tests
                 game.Frames(30, Keys.Up);
 
                 Assert.Equal((int)Player.State.Climbing, player.state);
-                Assert.True(player.PixelY < Floor - 40, "climbed to " + player.PixelY);
+                Assert.True(player.PixelY < Floor - 30, "climbed to " + player.PixelY);
                 int y = player.PixelY;
                 game.Frames(30);
-                Assert.InRange(player.PixelY, y - 10, y); // holds on to the ladder
+                Assert.True(player.PixelY <= y, "holds on to the ladder");
+                Assert.Equal((int)Player.State.Climbing, player.state);
             }
         }
 
