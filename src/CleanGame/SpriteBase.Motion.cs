@@ -333,8 +333,8 @@ namespace CleanGame
         }
 
         /// <summary>
-        /// The sprite ends the frame outside each pusher, on the side it is on: one moving into
-        /// it sideways carries it along; one under or over it holds it up or down.
+        /// A pusher under the sprite holds it up (and lifts it), one moving into it sideways
+        /// carries it along.
         /// </summary>
         public void ReactToPush(SpriteCollection pushers)
         {
@@ -346,50 +346,48 @@ namespace CleanGame
         }
 
         /// <summary>
-        /// The sprite cannot move down or up into a pushback sprite, and one it walked into
-        /// puts it back beside it, so that the sprite pushes it without overlapping it.
+        /// A pushback sprite under the sprite holds it up (and lifts it), and one it walked into
+        /// puts it back beside it, so that it can push that one without overlapping it.
         /// </summary>
         public void ReactToPushback(SpriteCollection pushback)
         {
             foreach (SpriteBase other in pushback)
             {
-                if (other == this || !other.isActive)
-                    continue;
-                StayOutside(other, false);
-                if (Overlap(y, SolidHeight, other.y, other.SolidHeight) && Overlap(x, SolidWidth, other.x, other.SolidWidth))
-                {
-                    if (x + SolidWidth / 2.0 < other.x + other.SolidWidth / 2.0)
-                        x = other.x - SolidWidth;
-                    else
-                        x = other.x + other.SolidWidth;
-                }
+                if (other != this && other.isActive)
+                    StayOutside(other, false);
             }
         }
 
         /// <summary>
-        /// Changes the velocity so that the solid box ends the frame outside the other's, on the
-        /// side of it where the frame started: above or below it when their columns overlapped,
-        /// else (when sideways) beside it if the other moves toward this one.
+        /// Keeps the solid box from ending the frame in the other's, by the side of it where the
+        /// frame started: on top of it, the velocity ends there; beside it, a pushed sprite takes
+        /// the velocity of an other moving toward it, while an other one moves the sprite back
+        /// beside it at once.
         /// </summary>
-        private void StayOutside(SpriteBase other, bool sideways)
+        private void StayOutside(SpriteBase other, bool pushed)
         {
             double startX = other.x + PendingX(other) - other.dx;
             double startY = other.y + PendingY(other) - other.dy;
             double endX = startX + other.dx;
             double endY = startY + other.dy;
-            if (Overlap(x, SolidWidth, startX, other.SolidWidth) && !Overlap(y, SolidHeight, startY, other.SolidHeight))
+            if (!Overlap(y, SolidHeight, startY, other.SolidHeight))
             {
-                if (startY > y)
+                if (startY > y && Overlap(x, SolidWidth, startX, other.SolidWidth))
                     dy = Math.Min(dy, endY - y - SolidHeight);
-                else
-                    dy = Math.Max(dy, endY + other.SolidHeight - y);
             }
-            else if (sideways && Overlap(y, SolidHeight, startY, other.SolidHeight))
+            else if (pushed)
             {
                 if (startX < x && other.dx > 0)
                     dx = Math.Max(dx, endX + other.SolidWidth - x);
                 else if (startX > x && other.dx < 0)
                     dx = Math.Min(dx, endX - x - SolidWidth);
+            }
+            else if (Overlap(x, SolidWidth, other.x, other.SolidWidth))
+            {
+                if (x + SolidWidth / 2.0 < other.x + other.SolidWidth / 2.0)
+                    x = other.x - SolidWidth;
+                else
+                    x = other.x + other.SolidWidth;
             }
         }
 
