@@ -199,6 +199,39 @@ namespace CleanGame.Tests
             }
         }
 
+        [Fact]
+        public void DirectionsAndTargetsFollowTheScreen()
+        {
+            using (Game game = new Game())
+            {
+                Player player = Place<Player>(game, 400, 400);
+                Place<Worm>(game, 400, 600);
+                int[] states = new int[4];
+                double[,] vectors = { { 1, -0.01 }, { 0, -3 }, { -2, 0 }, { 0.1, 5 } };
+                for (int i = 0; i < 4; i++)
+                {
+                    player.dx = vectors[i, 0];
+                    player.dy = vectors[i, 1];
+                    states[i] = player.GetPolarStateByVector(0, 36);
+                }
+                Assert.Equal(new[] { 0, 9, 18, 27 }, states);
+
+                player.SelectTargetSprite(Main(game).m_SpriteCategories.Enemies, 0);
+                Assert.True(player.IsTargetDirection(SpriteBase.Direction.Down));
+                Assert.False(player.IsTargetDirection(SpriteBase.Direction.Up));
+                player.SetTargetParameter("y", 100);
+                player.SetTargetParameter("state", 1);
+                Assert.True(player.IsTargetDirection(SpriteBase.Direction.Up));
+                Worm worm = Main(game).m_Sprites.OfType<Worm>().First();
+                Assert.Equal(100.0, worm.y);
+                Assert.Equal(1, worm.state);
+
+                player.SelectTargetSprite(Main(game).m_SpriteCategories.Enemies, -1);
+                player.SetTargetParameter("y", 300);
+                Assert.Equal(100.0, worm.y);
+            }
+        }
+
         private static LayerBase Main(Game game)
         {
             return ((Tutorial_1_Map)game.Map).Main;
