@@ -146,12 +146,14 @@ namespace CleanGame
         }
 
         /// <summary>
-        /// One frame: read the keyboard, run the current map's rules and the overlay's, draw the
-        /// current map, the overlay and the open messages, and present the frame.
+        /// One frame: read the keyboard, close the dismissed messages, run the current map's rules
+        /// and the overlay's, draw the current map, the overlay and the open messages, and present
+        /// the frame.
         /// </summary>
         public void Step()
         {
             m_Player1Inputs = m_KeyState;
+            CloseDismissedMessages();
             m_CurrentMap.ExecuteRulesInternal();
             m_OverlayMap.ExecuteRulesInternal();
             m_Display.BeginFrame();

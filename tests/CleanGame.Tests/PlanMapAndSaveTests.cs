@@ -1,0 +1,373 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using CleanGame;
+using Maps;
+using Sprites;
+using Xunit;
+
+namespace CleanGame.Tests
+{
+    public class PlanMapAndSaveTests
+    {
+        [Fact]
+        public void PauseMenuPointerWrapsAndReturnGoesBack()
+        {
+            using (Game game = new Game())
+            {
+                MapBase level = game.Map;
+                game.Frames(1, Keys.ShiftKey);
+                Menu_Map menu = Assert.IsType<Menu_Map>(game.Map);
+                MenuPointer pointer = Sprite<MenuPointer>(menu.Main);
+                Press(game, Keys.Down);
+                Assert.Equal(180, pointer.PixelY);
+                for (int i = 0; i < 5; i++)
+                    Press(game, Keys.Down);
+                game.Frames(1);
+                Assert.Equal(151, pointer.PixelY);
+                Press(game, Keys.Up);
+                game.Frames(1);
+                Assert.Equal(301, pointer.PixelY);
+                Press(game, Keys.Return);
+                game.Frames(1);
+                Assert.Same(level, game.Map);
+            }
+        }
+
+        [Fact]
+        public void SaveScreenWritesAFileThatARebuiltWindowLoads()
+        {
+            try
+            {
+                using (Game game = new Game())
+                {
+                    Counter.Money.CurrentValue = 7;
+                    game.Frames(1, Keys.ShiftKey);
+                    Press(game, Keys.Return);
+                    Assert.IsType<SaveOrLoadGame_Map>(game.Map);
+                    Assert.Equal(0, Counter.SaveLoadDelete.CurrentValue);
+                    game.Frames(1);
+                    Press(game, Keys.Return);
+                    Assert.True(game.Window.SaveExists(0, false));
+                    game.Frames(1);
+                    Assert.IsType<Tutorial_1_Map>(game.Map);
+                }
+                using (Game game = new Game())
+                {
+                    game.Frames(1, Keys.ShiftKey);
+                    Press(game, Keys.Down);
+                    Press(game, Keys.Return);
+                    Assert.Equal(1, Counter.SaveLoadDelete.CurrentValue);
+                    game.Frames(1);
+                    Assert.Equal(0, Counter.Money.CurrentValue);
+                    Press(game, Keys.Return);
+                    Assert.IsType<Tutorial_1_Map>(game.Map);
+                    Assert.Equal(7, Counter.Money.CurrentValue);
+                }
+            }
+            finally
+            {
+                Project.GameWindow.DeleteSave(0, false);
+            }
+        }
+
+        [Fact]
+        public void RestoreLoadsTheCheckpointOnlyWhenThereIsOne()
+        {
+            using (Game game = new Game())
+            {
+                OpenMenuAt(game, 270);
+                Press(game, Keys.Return);
+                game.Frames(1);
+                Assert.IsType<Menu_Map>(game.Map);
+
+                game.Window.ReturnToPreviousMap(true);
+                game.Window.SaveGame(0, true);
+                Counter.Money.CurrentValue = 9;
+                game.Frames(1);
+                OpenMenuAt(game, 270);
+                Press(game, Keys.Return);
+                game.Frames(1);
+                Assert.IsType<Tutorial_1_Map>(game.Map);
+                Assert.Equal(0, Counter.Money.CurrentValue);
+            }
+        }
+
+        [Fact]
+        public void WelcomeOpensOnFirstTouchAndHintsOnlyWithSpace()
+        {
+            using (Game game = new Game())
+            {
+                Player player = Sprite<Player>(((Tutorial_1_Map)game.Map).Main);
+                for (int i = 0; i < 30 && game.Window.OpenMessages.Length == 0; i++)
+                    game.Frames(1);
+                Assert.StartsWith("Welcome!", game.Window.OpenMessages.Single());
+                double x = player.x;
+                game.Frames(3, Keys.Right);
+                Assert.Equal(x, player.x);
+                Press(game, Keys.Space);
+                Assert.Empty(game.Window.OpenMessages);
+
+                player.x = 710;
+                player.y = 1474;
+                game.Frames(3);
+                Assert.Empty(game.Window.OpenMessages);
+                Press(game, Keys.Space);
+                Assert.Equal("Collect coins by touching them.", game.Window.OpenMessages.Single());
+            }
+        }
+
+        [Fact]
+        public void PackageButtonDropsItsPackageAtTheChute()
+        {
+            using (Game game = new Game())
+            {
+                Tutorial_1_Map tutorial = (Tutorial_1_Map)game.Map;
+                Package cyan = Sprite<Package>(tutorial.Main);
+                PlaceOnCyanButton(tutorial);
+                game.Frames(1);
+                Assert.False(cyan.isActive);
+                Press(game, Keys.Space);
+                Assert.True(cyan.isActive);
+                Assert.Equal(2880, cyan.x);
+                Assert.InRange(cyan.y, 1120, 1130);
+                game.Frames(5);
+                Assert.True(cyan.y > 1130);
+            }
+        }
+
+        [Fact]
+        public void SelectorSlidesInWhileSpaceIsHeldExceptOnAButton()
+        {
+            using (Game game = new Game())
+            {
+                Tutorial_1_Map tutorial = (Tutorial_1_Map)game.Map;
+                LayerBase selector = ((Overlay_Map)game.Window.OverlayMap).InventorySelector;
+                Player player = Sprite<Player>(tutorial.Main);
+                player.x = 1000;
+                player.y = 1474;
+                game.Frames(20, Keys.Space);
+                Assert.InRange(selector.CurrentPosition.X, 80, 111);
+                game.Frames(20);
+                Assert.Equal(-512, selector.CurrentPosition.X);
+                PlaceOnCyanButton(tutorial);
+                game.Frames(5, Keys.Space);
+                Assert.Equal(-512, selector.CurrentPosition.X);
+            }
+        }
+
+        [Fact]
+        public void QuickExitLeadsToTheWorldMapAndCtrlIntoLevel1()
+        {
+            using (Game game = new Game())
+            {
+                Player player = Sprite<Player>(((Tutorial_1_Map)game.Map).Main);
+                player.x = 100;
+                player.y = 1474;
+                game.Frames(1);
+                World_Map world = Assert.IsType<World_Map>(game.Map);
+                WorldMapPlayer walker = Sprite<WorldMapPlayer>(world.Main);
+                walker.x = 368 - walker.SolidWidth / 2;
+                walker.y = 240 - walker.SolidHeight / 2;
+                Press(game, Keys.ControlKey);
+                Assert.IsType<Level_1_Map>(game.Map);
+            }
+        }
+
+        [Fact]
+        public void Level1PlatformReachesTheEndOfItsPathAndWaits()
+        {
+            using (Game game = new Game())
+            {
+                game.Window.SwitchToMap(typeof(Level_1_Map), false);
+                Platform platform = ((Level_1_Map)game.Map).Main.m_Sprites.OfType<Platform>().First(p => p.x == 1600);
+                platform.y = 1004;
+                platform.CoordIndex = 1;
+                game.Frames(6);
+                Assert.Equal(992, platform.y);
+                game.Frames(50);
+                Assert.Equal(992, platform.y);
+                game.Frames(20);
+                Assert.True(platform.y > 992);
+            }
+        }
+
+        [Fact]
+        public void ZeroHealthRestartsTheTutorialAndLeavesLevel1ForTheWorldMap()
+        {
+            using (Game game = new Game())
+            {
+                MapBase tutorial = game.Map;
+                OpenMenuAt(game, 240);
+                Press(game, Keys.Return);
+                game.Frames(2);
+                Assert.IsType<Tutorial_1_Map>(game.Map);
+                Assert.NotSame(tutorial, game.Map);
+                Assert.Equal(10, Counter.Health.CurrentValue);
+
+                game.Window.SwitchToMap(typeof(World_Map), true);
+                MapBase world = game.Map;
+                game.Window.SwitchToMap(typeof(Level_1_Map), false);
+                Counter.Health.CurrentValue = 0;
+                Counter.GlobalAction.CurrentValue = 1;
+                game.Frames(1);
+                Assert.Same(world, game.Map);
+            }
+        }
+
+        [Fact]
+        public void SaveScreenShowsSlotsSkipsEmptyOnesToLoadAndRefreshesOncePerVisit()
+        {
+            try
+            {
+                using (Game game = new Game())
+                {
+                    for (int slot = 0; slot < 3; slot++)
+                        game.Window.DeleteSave(slot, false);
+                    game.Window.SaveGame(1, false);
+                    Counter.SaveLoadDelete.CurrentValue = 1;
+                    game.Window.SwitchToMap(typeof(SaveOrLoadGame_Map), false);
+                    SaveOrLoadGame_Map screen = (SaveOrLoadGame_Map)game.Map;
+                    game.Frames(1);
+                    Assert.Equal("Load Game", new string(Enumerable.Range(12, 9).Select(c => (char)Math.Max(32, screen.Main.GetTile(c, 5))).ToArray()));
+                    Assert.Equal(69, Tileset.CoolText[1].CurrentFrames[0]);
+                    Assert.Equal(70, Tileset.CoolText[2].CurrentFrames[0]);
+                    Press(game, Keys.Down);
+                    Assert.Equal(1, Counter.CurrentSlot.CurrentValue);
+                    Press(game, Keys.Down);
+                    Assert.Equal(3, Counter.CurrentSlot.CurrentValue);
+                    Press(game, Keys.Up);
+                    Assert.Equal(1, Counter.CurrentSlot.CurrentValue);
+
+                    game.Window.SaveGame(2, false);
+                    Counter.CurrentSlot.CurrentValue = 3;
+                    Press(game, Keys.Return);
+                    Assert.Equal(0, Counter.SaveSlot3.CurrentValue);
+                    game.Frames(1);
+                    Assert.IsType<Tutorial_1_Map>(game.Map);
+                    game.Window.SwitchToMap(typeof(SaveOrLoadGame_Map), false);
+                    game.Frames(1);
+                    Assert.Equal(1, Counter.SaveSlot3.CurrentValue);
+                }
+            }
+            finally
+            {
+                Project.GameWindow.DeleteSave(1, false);
+                Project.GameWindow.DeleteSave(2, false);
+            }
+        }
+
+        [Fact]
+        public void MemorySlotIsACopyAndAnEmptySlotLoadsNothing()
+        {
+            using (Game game = new Game())
+            {
+                Tutorial_1_Map saved = (Tutorial_1_Map)game.Map;
+                Player player = Sprite<Player>(saved.Main);
+                player.x = 640;
+                game.Window.SaveGame(0, true);
+                saved.Main.SetTile(3, 3, 9);
+                Counter.Money.CurrentValue = 5;
+                player.x = 700;
+                for (int i = 0; i < 2; i++)
+                {
+                    game.Window.LoadGame(0, true);
+                    Tutorial_1_Map loaded = Assert.IsType<Tutorial_1_Map>(game.Map);
+                    Assert.NotSame(saved, loaded);
+                    Assert.Same(loaded, game.Window.GetMap(typeof(Tutorial_1_Map)));
+                    Assert.Equal(0, loaded.Main.GetTile(3, 3));
+                    Assert.Equal(640, Sprite<Player>(loaded.Main).x);
+                    Assert.Equal(0, Counter.Money.CurrentValue);
+                    loaded.Main.SetTile(3, 3, 9);
+                }
+                game.Frames(2);
+                MapBase current = game.Map;
+                game.Window.DeleteSave(0, true);
+                game.Window.LoadGame(0, true);
+                Assert.Same(current, game.Map);
+            }
+        }
+
+        [Fact]
+        public void MessagesTakeTheDismissalAndBackgroundSetBeforeThem()
+        {
+            using (Game game = new Game())
+            {
+                Player player = Sprite<Player>(((Tutorial_1_Map)game.Map).Main);
+                player.x = 1000;
+                player.y = 1474;
+                game.Window.ShowMessage("Hi");
+                game.Frames(1);
+                Assert.Equal(Color.Navy.ToArgb(), game.Window.Display.Buffer.GetPixel(300, 219).ToArgb());
+                game.Frames(3, Keys.Right);
+                Assert.Equal(1000, player.x);
+                Press(game, Keys.Return);
+                Press(game, Keys.Space);
+                Assert.Empty(game.Window.OpenMessages);
+
+                game.Window.SetMessageDismissal(GeneralRules.ButtonSpecifier.Third, 1);
+                game.Window.SetMessageBackground(KnownColor.Red, 255);
+                game.Window.SetKeyState(Keys.Return, true);
+                game.Frames(1);
+                game.Window.ShowMessage("Hi");
+                game.Frames(1);
+                Assert.Equal(Color.Red.ToArgb(), game.Window.Display.Buffer.GetPixel(300, 219).ToArgb());
+                game.Window.SetKeyState(Keys.Return, false);
+                game.Frames(3, Keys.Right);
+                Assert.Single(game.Window.OpenMessages);
+                Assert.NotEqual(1000, player.x);
+                Press(game, Keys.Return);
+                Assert.Empty(game.Window.OpenMessages);
+            }
+        }
+
+        [Fact]
+        public void CountersDrawAsTilesAndFramesArePaced()
+        {
+            using (Game game = new Game())
+            {
+                LayerBase main = ((Overlay_Map)game.Window.OverlayMap).Main;
+                Counter.Health.CurrentValue = 3;
+                Counter.Life.CurrentValue = 0;
+                game.Frames(1);
+                Assert.Equal(new[] { 56, 56, 56, 0, 0 }, Enumerable.Range(0, 5).Select(c => main.GetTile(c, 1)));
+                Assert.Equal(0, main.GetTile(0, 0));
+                System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
+                game.Frames(10);
+                Assert.True(watch.ElapsedMilliseconds >= 120, "10 frames at 75 per second");
+            }
+        }
+
+        private static T Sprite<T>(LayerBase layer)
+        {
+            return layer.m_Sprites.OfType<T>().First();
+        }
+
+        private static void OpenMenuAt(Game game, int y)
+        {
+            game.Frames(1, Keys.ShiftKey);
+            Sprite<MenuPointer>(((Menu_Map)game.Map).Main).y = y;
+        }
+
+        /// <summary>
+        /// Puts the player on the cyan package button, on a floor placed under it.
+        /// </summary>
+        private static void PlaceOnCyanButton(Tutorial_1_Map tutorial)
+        {
+            tutorial.Main.SetTile(90, 43, 1);
+            Player player = Sprite<Player>(tutorial.Main);
+            player.x = 2884;
+            player.y = 1346;
+        }
+
+        /// <summary>
+        /// Presses the key for a frame, then runs a frame with it released.
+        /// </summary>
+        private static void Press(Game game, Keys key)
+        {
+            game.Frames(1, key);
+            game.Frames(1);
+        }
+    }
+}
