@@ -99,7 +99,7 @@ namespace CleanGame.Tests
             {
                 Player player = Place<Player>(game, Column * 32, 1474);
                 Main(game).SetTile(Column, Row, 29);
-                game.Frames(2);
+                game.Frames(3);
                 Assert.True(player.dx < 0 && player.dy < 0, "knocked back up and away");
                 Assert.Equal((int)Player.State.Falling_right, player.state);
                 Assert.Equal(9, Counter.Health.CurrentValue);
