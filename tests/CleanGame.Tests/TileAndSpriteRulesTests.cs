@@ -135,6 +135,31 @@ namespace CleanGame.Tests
         }
 
         [Fact]
+        public void TheCheckpointSavesToMemorySlot0OnItsFirstTouch()
+        {
+            using (Game game = new Game())
+            {
+                Place<Player>(game, Column * 32, 1474);
+                Main(game).SetTile(Column, Row, 85);
+                Counter.Money.CurrentValue = 3;
+                game.Frames(1);
+                Assert.True(game.Window.SaveExists(0, true));
+                game.Window.DeleteSave(0, true);
+                game.Frames(2);
+                Assert.False(game.Window.SaveExists(0, true));
+
+                Main(game).SetTile(Column, Row, 0);
+                game.Frames(1);
+                Main(game).SetTile(Column, Row, 85);
+                game.Frames(1);
+                Counter.Money.CurrentValue = 7;
+                game.Window.LoadGame(0, true);
+                game.Frames(1);
+                Assert.Equal(3, Counter.Money.CurrentValue);
+            }
+        }
+
+        [Fact]
         public void MeltingTilesAndFaucetsMakeOneDropletEach()
         {
             using (Game game = new Game())
