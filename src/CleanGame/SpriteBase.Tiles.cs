@@ -60,10 +60,19 @@ namespace CleanGame
         /// </summary>
         public bool TileCategoryTouched(TileCategoryName category, ref int touchIndex, bool initialOnly)
         {
+            return NextTouchedTile(touch => layer.GetTileBase(touch.Column, touch.Row).IsMember(category), ref touchIndex, initialOnly);
+        }
+
+        /// <summary>
+        /// Finds the next recorded tile that matches and is not yet handled (with initialOnly, only
+        /// a newly touched one), marks it handled and puts its index in touchIndex.
+        /// </summary>
+        private bool NextTouchedTile(Predicate<TileTouch> matches, ref int touchIndex, bool initialOnly)
+        {
             for (int i = 0; i < m_TouchedTiles.Count; i++)
             {
                 TileTouch touch = m_TouchedTiles[i];
-                if (!touch.Handled && (touch.IsNew || !initialOnly) && layer.GetTileBase(touch.Column, touch.Row).IsMember(category))
+                if (!touch.Handled && (touch.IsNew || !initialOnly) && matches(touch))
                 {
                     touch.Handled = true;
                     touchIndex = i;

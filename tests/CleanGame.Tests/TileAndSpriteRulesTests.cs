@@ -202,6 +202,17 @@ namespace CleanGame.Tests
                 Assert.Contains(Main(game).m_Sprites, s => s is BotEnergy && s.PixelX < 1000);
                 Assert.True(source.Energy < 200);
             }
+            using (Game game = new Game())
+            {
+                Place<Player>(game, Column * 32, 1474);
+                BotBomber bomber = Place<BotBomber>(game, Column * 32 + 96, 1440);
+                Counter.BotEnergySources.CurrentValue = 1;
+                Counter.SelectedInventory.CurrentValue = 1;
+                game.Frames(1, Keys.Return);
+                game.Frames(90);
+                Assert.False(bomber.isActive);
+                Assert.Single(Main(game).m_Sprites.OfType<Bomb>());
+            }
         }
 
         [Fact]
