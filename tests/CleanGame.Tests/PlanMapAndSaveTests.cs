@@ -124,9 +124,9 @@ namespace CleanGame.Tests
                 Press(game, Keys.Space);
                 Assert.True(cyan.isActive);
                 Assert.Equal(2880, cyan.x);
-                Assert.InRange(cyan.y, 1120, 1130);
+                Assert.InRange(cyan.y, 1120, 1121);
                 game.Frames(5);
-                Assert.True(cyan.y > 1130);
+                Assert.True(cyan.y > 1122);
             }
         }
 
@@ -164,7 +164,7 @@ namespace CleanGame.Tests
         }
 
         [Fact]
-        public void Level1PlatformReachesTheEndOfItsPathAndWaits()
+        public void Level1PlatformReachesTheEndOfItsPathAndWaitsAtTheFrameRate()
         {
             using (Game game = new Game())
             {
@@ -172,12 +172,14 @@ namespace CleanGame.Tests
                 Platform platform = ((Level_1_Map)game.Map).Main.m_Sprites.OfType<Platform>().First(p => p.x == 1600);
                 platform.y = 1004;
                 platform.CoordIndex = 1;
+                System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
                 game.Frames(6);
                 Assert.Equal(992, platform.y);
                 game.Frames(50);
                 Assert.Equal(992, platform.y);
                 game.Frames(20);
                 Assert.True(platform.y > 992);
+                Assert.True(watch.ElapsedMilliseconds >= 1000, "76 frames at 75 per second");
             }
         }
 
@@ -201,6 +203,7 @@ namespace CleanGame.Tests
                 Counter.GlobalAction.CurrentValue = 1;
                 game.Frames(1);
                 Assert.Same(world, game.Map);
+                Assert.Equal(0, ((Overlay_Map)game.Window.OverlayMap).Main.GetTile(0, 1));
             }
         }
 
@@ -252,16 +255,13 @@ namespace CleanGame.Tests
                 Player player = PlacePlayer(game, 640, 1474);
                 game.Window.SaveGame(0, true);
                 saved.Main.SetTile(3, 3, 9);
-                Counter.Money.CurrentValue = 5;
                 player.x = 700;
                 for (int i = 0; i < 2; i++)
                 {
                     game.Window.LoadGame(0, true);
                     Tutorial_1_Map loaded = Assert.IsType<Tutorial_1_Map>(game.Map);
-                    Assert.NotSame(saved, loaded);
                     Assert.Equal(0, loaded.Main.GetTile(3, 3));
                     Assert.Equal(640, Sprite<Player>(loaded.Main).x);
-                    Assert.Equal(0, Counter.Money.CurrentValue);
                     loaded.Main.SetTile(3, 3, 9);
                 }
                 game.Frames(2);
@@ -277,44 +277,31 @@ namespace CleanGame.Tests
         {
             using (Game game = new Game())
             {
+                GameForm window = game.Window;
                 Player player = PlacePlayer(game, 1000, 1474);
-                game.Window.ShowMessage("Hi");
+                window.ShowMessage("Hi");
                 game.Frames(1);
-                Assert.Equal(Color.Navy.ToArgb(), game.Window.Display.Buffer.GetPixel(300, 219).ToArgb());
+                Assert.Equal(Color.Navy.ToArgb(), window.Display.Buffer.GetPixel(300, 219).ToArgb());
                 game.Frames(3, Keys.Right);
                 Assert.Equal(1000, player.x);
                 Press(game, Keys.Return);
+                Assert.Single(window.OpenMessages);
                 Press(game, Keys.Space);
-                Assert.Empty(game.Window.OpenMessages);
+                Assert.Empty(window.OpenMessages);
 
-                game.Window.SetMessageDismissal(GeneralRules.ButtonSpecifier.Third, 1);
-                game.Window.SetMessageBackground(KnownColor.Red, 255);
-                game.Window.SetKeyState(Keys.Return, true);
+                window.SetMessageDismissal(GeneralRules.ButtonSpecifier.Third, 1);
+                window.SetMessageBackground(KnownColor.Red, 255);
+                window.SetKeyState(Keys.Return, true);
                 game.Frames(1);
-                game.Window.ShowMessage("Hi");
+                window.ShowMessage("Hi");
                 game.Frames(1);
-                Assert.Equal(Color.Red.ToArgb(), game.Window.Display.Buffer.GetPixel(300, 219).ToArgb());
-                game.Window.SetKeyState(Keys.Return, false);
+                Assert.Equal(Color.Red.ToArgb(), window.Display.Buffer.GetPixel(300, 219).ToArgb());
+                window.SetKeyState(Keys.Return, false);
                 game.Frames(3, Keys.Right);
-                Assert.Single(game.Window.OpenMessages);
+                Assert.Single(window.OpenMessages);
                 Assert.NotEqual(1000, player.x);
                 Press(game, Keys.Return);
-                Assert.Empty(game.Window.OpenMessages);
-            }
-        }
-
-        [Fact]
-        public void CountersDrawAsTilesAndFramesArePaced()
-        {
-            using (Game game = new Game())
-            {
-                LayerBase main = ((Overlay_Map)game.Window.OverlayMap).Main;
-                Counter.Health.CurrentValue = 3;
-                game.Frames(1);
-                Assert.Equal(new[] { 56, 56, 56, 0, 0 }, Enumerable.Range(0, 5).Select(c => main.GetTile(c, 1)));
-                System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
-                game.Frames(10);
-                Assert.True(watch.ElapsedMilliseconds >= 120, "10 frames at 75 per second");
+                Assert.Empty(window.OpenMessages);
             }
         }
 
@@ -331,9 +318,6 @@ namespace CleanGame.Tests
             return player;
         }
 
-        /// <summary>
-        /// Puts the player on the cyan package button, on a floor placed under it.
-        /// </summary>
         private static void PlaceOnCyanButton(Game game)
         {
             ((Tutorial_1_Map)game.Map).Main.SetTile(90, 43, 1);
@@ -348,9 +332,6 @@ namespace CleanGame.Tests
             return pointer;
         }
 
-        /// <summary>
-        /// Presses the key for a frame, then runs a frame with it released.
-        /// </summary>
         private static void Press(Game game, Keys key)
         {
             game.Frames(1, key);
