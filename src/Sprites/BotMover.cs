@@ -89,8 +89,50 @@ namespace Sprites
             m_SpriteStates[4] = new SpriteState(16, 16, frameset, bounds, new TileFrame(1, 4));
         }
 
+        /// <summary>
+        /// A bolt of energy touching the mover is used up and moves it this frame: in its state's
+        /// direction, or in Follow toward the nearest enemy. Without a bolt it stands still.
+        /// </summary>
         protected override void ExecuteRules()
         {
+            TargetIndex = TestCollisionRect(ParentLayer.m_SpriteCategories.BotEnergies);
+            if (TargetIndex >= 0)
+            {
+                SelectTargetSprite(ParentLayer.m_SpriteCategories.BotEnergies, TargetIndex);
+                SetTargetParameter("DeactivateFlag", 1);
+                if (IsInState((int)State.Follow, (int)State.Follow))
+                {
+                    PushTowardCategory(ParentLayer.m_SpriteCategories.Enemies, -1, 2.0);
+                }
+                else
+                {
+                    SetInputState(InputBits.Left, IsInState((int)State.Left, (int)State.Left));
+                    SetInputState(InputBits.Right, IsInState((int)State.Right, (int)State.Right));
+                    SetInputState(InputBits.Up, IsInState((int)State.Up, (int)State.Up));
+                    SetInputState(InputBits.Down, IsInState((int)State.Down, (int)State.Down));
+                    AccelerateByInputs(2, 2, false);
+                }
+                LimitVelocity(2);
+            }
+            else
+            {
+                LimitVelocity(0);
+            }
+            ReactToSolid();
+            MoveByVelocity();
+
+            // Heat kills bots
+            if (TouchTiles(TileCategoryName.AffectBots))
+            {
+                if (IsOnTile(TileCategoryName.Biohazard, RelativePosition.CenterMiddle))
+                {
+                    DeactivateFlag = 1;
+                }
+            }
+            if (DeactivateFlag > 0)
+            {
+                Deactivate();
+            }
         }
     }
 }

@@ -74,8 +74,34 @@ namespace Sprites
             m_SpriteStates[0] = new SpriteState(8, 8, frameset, bounds, new TileFrame(1, 0));
         }
 
+        /// <summary>
+        /// Falls fast. Passing through a burning wood pile (29) or torch (31) puts it out and sets
+        /// Watered, as a seed it reaches does; a solid tile soaks it up. Out of a faucet's cell
+        /// it falls freely.
+        /// </summary>
         protected override void ExecuteRules()
         {
+            AlterYVelocity(.5);
+            LimitVelocity(8);
+            if (IsOnTileValue(29, RelativePosition.CenterMiddle))
+            {
+                TileSetValue(28, RelativePosition.CenterMiddle);
+                Watered = 1;
+            }
+            if (IsOnTileValue(31, RelativePosition.CenterMiddle))
+            {
+                TileSetValue(30, RelativePosition.CenterMiddle);
+                Watered = 1;
+            }
+            if (!IsOnTile(TileCategoryName.Faucet, RelativePosition.TopCenter) && ReactToSolid())
+            {
+                Watered = 1;
+            }
+            MoveByVelocity();
+            if (Watered > 0)
+            {
+                Deactivate();
+            }
         }
     }
 }

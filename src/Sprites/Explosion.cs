@@ -12,6 +12,8 @@ namespace Sprites
     {
         private static SpriteState[] m_SpriteStates = null;
 
+        private int m_TouchIndex;
+
         public enum State
         {
             Main
@@ -69,11 +71,41 @@ namespace Sprites
             m_SpriteStates = new SpriteState[1];
             Frameset frameset = Frameset.GetFrameset("ExplosionFrames", disp);
             Rectangle bounds = new Rectangle(0, 0, 48, 48);
-            m_SpriteStates[0] = new SpriteState(48, 48, frameset, bounds, new TileFrame(1, 0));
+            m_SpriteStates[0] = new SpriteState(48, 48, frameset, bounds,
+                new TileFrame(12, 0), new TileFrame(24, 1), new TileFrame(36, 2));
         }
 
+        /// <summary>
+        /// At its height (frame 12) the blast sets off the ignitable tiles it covers: an explosive
+        /// crate explodes in turn, a wood pile or a torch starts to burn; ice is left. It is over
+        /// after 36 frames.
+        /// </summary>
         protected override void ExecuteRules()
         {
+            Animate(SpriteAnimationType.ByFrame);
+            if (frame == 12)
+            {
+                TouchTiles(TileCategoryName.Ignitable);
+                while (TileValueTouched(27, ref m_TouchIndex, false))
+                {
+                    TileAddSprite(m_TouchIndex, typeof(Explosion));
+                    TileChangeTouched(m_TouchIndex, 0);
+                }
+                while (TileValueTouched(28, ref m_TouchIndex, false))
+                {
+                    TileAddSprite(m_TouchIndex, typeof(Igniter));
+                    TileChangeTouched(m_TouchIndex, 32);
+                }
+                while (TileValueTouched(30, ref m_TouchIndex, false))
+                {
+                    TileAddSprite(m_TouchIndex, typeof(Igniter));
+                    TileChangeTouched(m_TouchIndex, 33);
+                }
+            }
+            if (frame >= 36)
+            {
+                Deactivate();
+            }
         }
     }
 }

@@ -13,7 +13,7 @@ namespace Sprites
         private static SpriteState[] m_SpriteStates = null;
 
         public int BecomeFire;
-        public int TorchIndex;
+        public int TouchIndex;
 
         public enum State
         {
@@ -23,11 +23,11 @@ namespace Sprites
         }
 
         public Igniter(LayerBase layer, double x, double y, double dx, double dy, State state, int frame,
-            bool active, Display disp, Solidity solidity, int color, int BecomeFire, int TorchIndex)
+            bool active, Display disp, Solidity solidity, int color, int BecomeFire, int TouchIndex)
             : base(layer, x, y, dx, dy, (int)state, frame, active, solidity, color)
         {
             this.BecomeFire = BecomeFire;
-            this.TorchIndex = TorchIndex;
+            this.TouchIndex = TouchIndex;
             if (m_SpriteStates == null)
             {
                 InitializeStates(disp);
@@ -63,7 +63,7 @@ namespace Sprites
         public override void ClearParameters()
         {
             BecomeFire = 0;
-            TorchIndex = 0;
+            TouchIndex = 0;
         }
 
         public override void RemoveFromCategories()
@@ -75,14 +75,104 @@ namespace Sprites
         {
             m_SpriteStates = new SpriteState[3];
             Frameset frameset = Frameset.GetFrameset("IgniterFrames", disp);
-            Rectangle bounds = new Rectangle(0, 0, 32, 32);
-            m_SpriteStates[0] = new SpriteState(32, 32, frameset, bounds, new TileFrame(1, 0));
-            m_SpriteStates[1] = new SpriteState(32, 32, frameset, bounds, new TileFrame(1, 1));
-            m_SpriteStates[2] = new SpriteState(32, 32, frameset, bounds, new TileFrame(1, 2));
+            // A burning tile's fire reaches 4 pixels into the cells around it.
+            Rectangle bounds = new Rectangle(0, 0, 40, 40);
+            m_SpriteStates[0] = new SpriteState(40, 40, frameset, bounds, new TileFrame(6, 0), new TileFrame(12, 1));
+            // A torch's flame is wider than the torch, so it reaches what the torch is against.
+            bounds = new Rectangle(0, 0, 40, 24);
+            m_SpriteStates[1] = new SpriteState(40, 24, frameset, bounds, new TileFrame(6, 2), new TileFrame(12, 3));
+            m_SpriteStates[2] = new SpriteState(40, 24, frameset, bounds, new TileFrame(6, 4), new TileFrame(12, 5));
         }
 
+        /// <summary>
+        /// With BecomeFire 1 (left) or 2 (right) it is the flame of the nearest thrown torch: it
+        /// rides on it, at once sets off the ignitable tiles it touches and is gone with the torch.
+        /// Otherwise it sits on an igniting tile: after 40 frames the tile burns (32 becomes 29, 33
+        /// becomes 31), and then every 40 frames the fire spreads to the ignitable tiles it
+        /// touches, melting ice too, until water puts it out.
+        /// </summary>
         protected override void ExecuteRules()
         {
+            Animate(SpriteAnimationType.ByFrame);
+            if (BecomeFire > 0)
+            {
+                if (!IsRidingPlatform())
+                {
+                    AttachToNearest(ParentLayer.m_SpriteCategories.ThrownTorch);
+                    if (BecomeFire == 1)
+                    {
+                        SwitchToState((int)State.Left, RelativePosition.BottomCenter);
+                    }
+                    else
+                    {
+                        SwitchToState((int)State.Right, RelativePosition.BottomCenter);
+                    }
+                }
+                StickToAttached(RelativePosition.CenterMiddle, RelativePosition.BottomCenter);
+                TouchIndex = TestCollisionRect(ParentLayer.m_SpriteCategories.ThrownTorch);
+                if (TouchIndex < 0)
+                {
+                    Deactivate();
+                }
+                else
+                {
+                    Spread(false);
+                }
+            }
+            else
+            {
+                if (frame == 40)
+                {
+                    if (IsOnTileValue(32, RelativePosition.CenterMiddle))
+                    {
+                        TileSetValue(29, RelativePosition.CenterMiddle);
+                    }
+                    if (IsOnTileValue(33, RelativePosition.CenterMiddle))
+                    {
+                        TileSetValue(31, RelativePosition.CenterMiddle);
+                    }
+                }
+                if (frame >= 40)
+                {
+                    if (!IsOnTileValue(29, RelativePosition.CenterMiddle) && !IsOnTileValue(31, RelativePosition.CenterMiddle))
+                    {
+                        Deactivate();
+                    }
+                    else if (frame % 40 == 0)
+                    {
+                        Spread(true);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Sets off the ignitable tiles the fire touches: crates explode, wood piles and torches
+        /// start to burn, and with meltIce ice melts into a droplet.
+        /// </summary>
+        private void Spread(bool meltIce)
+        {
+            TouchTiles(TileCategoryName.Ignitable);
+            while (TileValueTouched(27, ref TouchIndex, false))
+            {
+                TileAddSprite(TouchIndex, typeof(Explosion));
+                TileChangeTouched(TouchIndex, 0);
+            }
+            while (TileValueTouched(28, ref TouchIndex, false))
+            {
+                TileAddSprite(TouchIndex, typeof(Igniter));
+                TileChangeTouched(TouchIndex, 32);
+            }
+            while (TileValueTouched(30, ref TouchIndex, false))
+            {
+                TileAddSprite(TouchIndex, typeof(Igniter));
+                TileChangeTouched(TouchIndex, 33);
+            }
+            while (meltIce && TileValueTouched(57, ref TouchIndex, false))
+            {
+                TileAddSprite(TouchIndex, typeof(Droplet));
+                TileChangeTouched(TouchIndex, 0);
+            }
         }
     }
 }

@@ -68,8 +68,47 @@ namespace Sprites
             m_SpriteStates[0] = new SpriteState(32, 32, frameset, bounds, new TileFrame(1, 0));
         }
 
+        /// <summary>
+        /// While Button2 is held, each new press of an arrow moves the cursor one cell that way
+        /// (the solid frame tiles stop it) and the item under it becomes the selected one. Without
+        /// Button2 its inputs are cleared, so an arrow held before counts as a new press.
+        /// </summary>
         protected override void ExecuteRules()
         {
+            MapPlayerToInputs(1);
+            if (IsInputPressed(InputBits.Button2, false))
+            {
+                if (IsInputPressed(InputBits.Right, true))
+                {
+                    dx = ParentLayer.Tileset.TileWidth;
+                }
+                if (IsInputPressed(InputBits.Left, true))
+                {
+                    dx = -ParentLayer.Tileset.TileWidth;
+                }
+                if (IsInputPressed(InputBits.Down, true))
+                {
+                    dy = ParentLayer.Tileset.TileHeight;
+                }
+                if (IsInputPressed(InputBits.Up, true))
+                {
+                    dy = -ParentLayer.Tileset.TileHeight;
+                }
+                ReactToSolid();
+                MoveByVelocity();
+                LimitVelocity(0);
+                for (int item = 0; item <= Counter.SelectedInventory.MaxValue; item++)
+                {
+                    if (IsOnTileValue(item, RelativePosition.CenterMiddle))
+                    {
+                        Counter.SelectedInventory.CurrentValue = item;
+                    }
+                }
+            }
+            else
+            {
+                ClearInputs(false);
+            }
         }
     }
 }

@@ -82,8 +82,56 @@ namespace Sprites
             m_SpriteStates[1] = new SpriteState(24, 24, frameset, bounds, new TileFrame(1, 1));
         }
 
+        /// <summary>
+        /// On the ground it stops, faces the nearest player and counts WaitTimer up to JumpWait;
+        /// then it jumps up and forward the way it faces.
+        /// </summary>
         protected override void ExecuteRules()
         {
+            if (Blocked(Direction.Down) || IsRidingPlatform())
+            {
+                TargetIndex = GetNearestSpriteIndex(ParentLayer.m_SpriteCategories.Player);
+                if (TargetIndex >= 0)
+                {
+                    SelectTargetSprite(ParentLayer.m_SpriteCategories.Player, TargetIndex);
+                    if (IsTargetDirection(Direction.Left))
+                    {
+                        SwitchToState((int)State.Left, RelativePosition.BottomCenter);
+                    }
+                    if (IsTargetDirection(Direction.Right))
+                    {
+                        SwitchToState((int)State.Right, RelativePosition.BottomCenter);
+                    }
+                }
+                // Landing ends the forward motion of the jump.
+                ReactToInertia(100, 0);
+                WaitTimer++;
+                if (WaitTimer >= JumpWait)
+                {
+                    WaitTimer = 0;
+                    if (IsRidingPlatform())
+                    {
+                        StopRiding();
+                    }
+                    AlterYVelocity(-6);
+                    if (IsInState((int)State.Left, (int)State.Left))
+                    {
+                        dx = -3;
+                    }
+                    else
+                    {
+                        dx = 3;
+                    }
+                }
+            }
+
+            AlterYVelocity(.3);
+            LandDownOnPlatform(ParentLayer.m_SpriteCategories.Platforms);
+            LandOnConveyor(1.4);
+            ReactToPlatform();
+            ReactToConveyor(1.4);
+            ReactToSolid();
+            MoveByVelocity();
         }
     }
 }

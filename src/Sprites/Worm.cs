@@ -72,12 +72,71 @@ namespace Sprites
             m_SpriteStates = new SpriteState[2];
             Frameset frameset = Frameset.GetFrameset("WormFrames", disp);
             Rectangle bounds = new Rectangle(0, 0, 32, 16);
-            m_SpriteStates[0] = new SpriteState(32, 16, frameset, bounds, new TileFrame(1, 0));
-            m_SpriteStates[1] = new SpriteState(32, 16, frameset, bounds, new TileFrame(1, 1));
+            m_SpriteStates[0] = new SpriteState(32, 16, frameset, bounds, new TileFrame(8, 0), new TileFrame(16, 1));
+            m_SpriteStates[1] = new SpriteState(32, 16, frameset, bounds, new TileFrame(8, 2), new TileFrame(16, 3));
         }
 
+        /// <summary>
+        /// Walks the way it faces. Blocked by a WormDiggable tile it digs it out; blocked by
+        /// anything else it turns around. Touching an igniter (fire, an explosion) kills it.
+        /// </summary>
         protected override void ExecuteRules()
         {
+            if (IsInState((int)State.Right, (int)State.Right))
+            {
+                if (Blocked(Direction.Right))
+                {
+                    if (IsAgainstTile(TileCategoryName.WormDiggable, RelativePosition.RightMiddle, Direction.Right))
+                    {
+                        TileSetAgainst(0, RelativePosition.RightMiddle, Direction.Right);
+                    }
+                    else
+                    {
+                        SwitchToState((int)State.Left, RelativePosition.BottomCenter);
+                        SetInputState(InputBits.Right, false);
+                    }
+                }
+                else
+                {
+                    SetInputState(InputBits.Right, true);
+                }
+            }
+            else
+            {
+                if (Blocked(Direction.Left))
+                {
+                    if (IsAgainstTile(TileCategoryName.WormDiggable, RelativePosition.LeftMiddle, Direction.Left))
+                    {
+                        TileSetAgainst(0, RelativePosition.LeftMiddle, Direction.Left);
+                    }
+                    else
+                    {
+                        SwitchToState((int)State.Right, RelativePosition.BottomCenter);
+                        SetInputState(InputBits.Left, false);
+                    }
+                }
+                else
+                {
+                    SetInputState(InputBits.Left, true);
+                }
+            }
+
+            AccelerateByInputs(5, 1, true);
+            AlterYVelocity(.3);
+            ReactToInertia(100, 95);
+            LandDownOnPlatform(ParentLayer.m_SpriteCategories.Platforms);
+            LandOnConveyor(1.4);
+            Animate(SpriteAnimationType.ByHorizontalVelocity);
+            ReactToPlatform();
+            ReactToConveyor(1.4);
+            ReactToSolid();
+            MoveByVelocity();
+
+            IgniterIndex = TestCollisionRect(ParentLayer.m_SpriteCategories.Igniters);
+            if (IgniterIndex >= 0)
+            {
+                Deactivate();
+            }
         }
     }
 }
