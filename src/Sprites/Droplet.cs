@@ -76,8 +76,7 @@ namespace Sprites
 
         /// <summary>
         /// Falls fast. Passing through a burning wood pile (29) or torch (31) puts it out and sets
-        /// Watered, as a seed it reaches does; a solid tile soaks it up. Out of a faucet's cell
-        /// it falls freely.
+        /// Watered, as a seed it reaches does; a solid tile soaks it up.
         /// </summary>
         protected override void ExecuteRules()
         {
@@ -93,7 +92,7 @@ namespace Sprites
                 TileSetValue(30, RelativePosition.CenterMiddle);
                 Watered = 1;
             }
-            if (!IsOnTile(TileCategoryName.Faucet, RelativePosition.TopCenter) && ReactToSolid())
+            if (ReactToSolid())
             {
                 Watered = 1;
             }

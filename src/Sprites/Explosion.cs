@@ -88,18 +88,18 @@ namespace Sprites
                 TouchTiles(TileCategoryName.Ignitable);
                 while (TileValueTouched(27, ref m_TouchIndex, false))
                 {
-                    TileAddSprite(m_TouchIndex, typeof(Explosion));
                     TileChangeTouched(m_TouchIndex, 0);
+                    TileAddSprite(m_TouchIndex, typeof(Explosion));
                 }
                 while (TileValueTouched(28, ref m_TouchIndex, false))
                 {
-                    TileAddSprite(m_TouchIndex, typeof(Igniter));
                     TileChangeTouched(m_TouchIndex, 32);
+                    TileAddSprite(m_TouchIndex, typeof(Igniter));
                 }
                 while (TileValueTouched(30, ref m_TouchIndex, false))
                 {
-                    TileAddSprite(m_TouchIndex, typeof(Igniter));
                     TileChangeTouched(m_TouchIndex, 33);
+                    TileAddSprite(m_TouchIndex, typeof(Igniter));
                 }
             }
             if (frame >= 36)

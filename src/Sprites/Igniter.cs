@@ -75,13 +75,11 @@ namespace Sprites
         {
             m_SpriteStates = new SpriteState[3];
             Frameset frameset = Frameset.GetFrameset("IgniterFrames", disp);
-            // A burning tile's fire reaches 4 pixels into the cells around it.
-            Rectangle bounds = new Rectangle(0, 0, 40, 40);
-            m_SpriteStates[0] = new SpriteState(40, 40, frameset, bounds, new TileFrame(6, 0), new TileFrame(12, 1));
-            // A torch's flame is wider than the torch, so it reaches what the torch is against.
-            bounds = new Rectangle(0, 0, 40, 24);
-            m_SpriteStates[1] = new SpriteState(40, 24, frameset, bounds, new TileFrame(6, 2), new TileFrame(12, 3));
-            m_SpriteStates[2] = new SpriteState(40, 24, frameset, bounds, new TileFrame(6, 4), new TileFrame(12, 5));
+            Rectangle bounds = new Rectangle(0, 0, 32, 32);
+            m_SpriteStates[0] = new SpriteState(32, 32, frameset, bounds, new TileFrame(6, 0), new TileFrame(12, 1));
+            bounds = new Rectangle(0, 0, 32, 24);
+            m_SpriteStates[1] = new SpriteState(32, 24, frameset, bounds, new TileFrame(6, 2), new TileFrame(12, 3));
+            m_SpriteStates[2] = new SpriteState(32, 24, frameset, bounds, new TileFrame(6, 4), new TileFrame(12, 5));
         }
 
         /// <summary>
@@ -108,7 +106,10 @@ namespace Sprites
                         SwitchToState((int)State.Right, RelativePosition.BottomCenter);
                     }
                 }
-                StickToAttached(RelativePosition.CenterMiddle, RelativePosition.BottomCenter);
+                if (IsRidingPlatform())
+                {
+                    StickToAttached(RelativePosition.CenterMiddle, RelativePosition.BottomCenter);
+                }
                 TouchIndex = TestCollisionRect(ParentLayer.m_SpriteCategories.ThrownTorch);
                 if (TouchIndex < 0)
                 {
@@ -155,23 +156,23 @@ namespace Sprites
             TouchTiles(TileCategoryName.Ignitable);
             while (TileValueTouched(27, ref TouchIndex, false))
             {
-                TileAddSprite(TouchIndex, typeof(Explosion));
                 TileChangeTouched(TouchIndex, 0);
+                TileAddSprite(TouchIndex, typeof(Explosion));
             }
             while (TileValueTouched(28, ref TouchIndex, false))
             {
-                TileAddSprite(TouchIndex, typeof(Igniter));
                 TileChangeTouched(TouchIndex, 32);
+                TileAddSprite(TouchIndex, typeof(Igniter));
             }
             while (TileValueTouched(30, ref TouchIndex, false))
             {
-                TileAddSprite(TouchIndex, typeof(Igniter));
                 TileChangeTouched(TouchIndex, 33);
+                TileAddSprite(TouchIndex, typeof(Igniter));
             }
             while (meltIce && TileValueTouched(57, ref TouchIndex, false))
             {
-                TileAddSprite(TouchIndex, typeof(Droplet));
                 TileChangeTouched(TouchIndex, 0);
+                TileAddSprite(TouchIndex, typeof(Droplet));
             }
         }
     }
