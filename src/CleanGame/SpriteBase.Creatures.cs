@@ -14,6 +14,16 @@ namespace CleanGame
         /// </summary>
         public bool TileValueTouched(int tileValue, ref int touchIndex, bool initialOnly)
         {
+            for (int i = 0; i < m_TouchedTiles.Count; i++)
+            {
+                TileTouch touch = m_TouchedTiles[i];
+                if (!touch.Handled && (touch.IsNew || !initialOnly) && layer.GetTile(touch.Column, touch.Row) == tileValue)
+                {
+                    touch.Handled = true;
+                    touchIndex = i;
+                    return true;
+                }
+            }
             return false;
         }
 
@@ -39,9 +49,8 @@ namespace CleanGame
                     point.X--;
                     break;
             }
-            int column = (int)Math.Floor((double)point.X / ParentLayer.Tileset.TileWidth);
-            int row = (int)Math.Floor((double)point.Y / ParentLayer.Tileset.TileHeight);
-            ParentLayer.SetTile(column, row, tileValue);
+            Point cell = CellAt(point);
+            layer.SetTile(cell.X, cell.Y, tileValue);
         }
     }
 }

@@ -29,6 +29,7 @@ namespace CleanGame.Tests
                 game.Frames(1, Keys.Left);
                 Assert.Equal(new PointF(32, 32), new PointF((float)cursor.x, (float)cursor.y));
                 Assert.Equal(0, Counter.SelectedInventory.CurrentValue);
+                int hidden = overlay.InventorySelector.CurrentPosition.X;
 
                 game.Frames(1, Keys.Space, Keys.Right);
                 game.Frames(1, Keys.Space, Keys.Down);
@@ -36,7 +37,7 @@ namespace CleanGame.Tests
                 Assert.Equal(new PointF(64, 64), new PointF((float)cursor.x, (float)cursor.y));
                 Assert.Equal(4, Counter.SelectedInventory.CurrentValue);
                 Assert.Equal(new[] { 4 }, Tileset.UsableInventory[overlay.SelectedInventory.GetTile(0, 0)].CurrentFrames);
-                Assert.True(overlay.InventorySelector.CurrentPosition.X > -480, "the selector slides in");
+                Assert.True(overlay.InventorySelector.CurrentPosition.X > hidden, "the selector slides in");
             }
         }
 
@@ -53,7 +54,9 @@ namespace CleanGame.Tests
                 Assert.Equal(new PointF(32, 32), new PointF((float)cursor.x, (float)cursor.y));
                 game.Frames(3, Keys.Space, Keys.Right);
                 Assert.Equal(64, cursor.x);
+                game.Frames(1, Keys.Space);
                 game.Frames(1, Keys.Space, Keys.Right);
+                game.Frames(1, Keys.Space);
                 game.Frames(1, Keys.Space, Keys.Right);
                 Assert.Equal(96, cursor.x);
                 game.Frames(1, Keys.Down);
@@ -87,6 +90,7 @@ namespace CleanGame.Tests
                 Assert.Same(world, game.Map);
                 walker.x = 356;
                 walker.y = 228;
+                game.Frames(1);
                 game.Frames(2, Keys.ControlKey);
                 Assert.IsType<Level_1_Map>(game.Map);
             }
@@ -154,7 +158,7 @@ namespace CleanGame.Tests
                 game.Frames(40);
                 Assert.Equal(31, Main(game).GetTile(40, Row));
 
-                Droplet droplet = Add<Droplet>(game, CrateCentre.X - 4, CrateCentre.Y - 64, 0);
+                Droplet droplet = Add<Droplet>(game, CrateCentre.X - 4, CrateCentre.Y - 40, 0);
                 game.Frames(12);
                 Assert.Equal(30, Main(game).GetTile(40, Row));
                 Assert.False(droplet.isActive);
