@@ -191,20 +191,24 @@ namespace CleanGame.Tests
         }
 
         [Fact]
-        public void APoweredMoverFollowsTheNearestEnemyAndAnUnpoweredOneStands()
+        public void APoweredMoverFollowsTheNearestEnemyOrItsDirectionAndAnUnpoweredOneStands()
         {
             using (Game game = new Game())
             {
                 BotMover mover = Add<BotMover>(game, 1280, 1400, (int)BotMover.State.Follow);
+                BotMover climber = Add<BotMover>(game, 1700, 1400, (int)BotMover.State.Up);
                 Add<Bombot>(game, 1500, Floor - 32, 0);
 
                 game.Frames(10);
                 Assert.Equal(new PointF(1280, 1400), new PointF((float)mover.x, (float)mover.y));
 
                 Add<BotEnergySource>(game, 1270, 1400, (int)BotEnergySource.State.Always).Energy = 200;
+                Add<BotEnergySource>(game, 1690, 1400, (int)BotEnergySource.State.Always).Energy = 200;
                 game.Frames(20);
                 Assert.True(mover.x > 1281);
                 Assert.True(mover.y > 1400);
+                Assert.Equal(1700, climber.x);
+                Assert.True(climber.y < 1390);
             }
         }
 
