@@ -88,6 +88,8 @@ namespace Sprites
         /// </summary>
         protected override void ExecuteRules()
         {
+            // On a conveyor its speed is taken relative to the belt until ReactToConveyor.
+            LandOnConveyor(1.4);
             if (Blocked(Direction.Down) || IsRidingPlatform())
             {
                 TargetIndex = GetNearestSpriteIndex(ParentLayer.m_SpriteCategories.Player);
@@ -127,7 +129,6 @@ namespace Sprites
 
             AlterYVelocity(.3);
             LandDownOnPlatform(ParentLayer.m_SpriteCategories.Platforms);
-            LandOnConveyor(1.4);
             ReactToPlatform();
             ReactToConveyor(1.4);
             ReactToSolid();
