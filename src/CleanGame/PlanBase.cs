@@ -267,7 +267,7 @@ namespace CleanGame
         {
             long now = m_Clock.ElapsedTicks;
             if (now < m_NextFrame)
-                Thread.Sleep((int)((m_NextFrame - now) * 1000 / Stopwatch.Frequency));
+                Thread.Sleep((int)Math.Ceiling((m_NextFrame - now) * 1000.0 / Stopwatch.Frequency));
             m_NextFrame = Math.Max(now, m_NextFrame) + Stopwatch.Frequency / framesPerSecond;
         }
     }

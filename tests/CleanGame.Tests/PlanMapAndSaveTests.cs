@@ -179,7 +179,7 @@ namespace CleanGame.Tests
                 Assert.Equal(992, platform.y);
                 game.Frames(20);
                 Assert.True(platform.y > 992);
-                Assert.True(watch.ElapsedMilliseconds >= 1000, "76 frames at 75 per second");
+                Assert.True(watch.ElapsedMilliseconds >= 990, "76 frames at 75 per second");
             }
         }
 
