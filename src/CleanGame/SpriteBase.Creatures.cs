@@ -14,17 +14,7 @@ namespace CleanGame
         /// </summary>
         public bool TileValueTouched(int tileValue, ref int touchIndex, bool initialOnly)
         {
-            for (int i = 0; i < m_TouchedTiles.Count; i++)
-            {
-                TileTouch touch = m_TouchedTiles[i];
-                if (!touch.Handled && (touch.IsNew || !initialOnly) && layer.GetTile(touch.Column, touch.Row) == tileValue)
-                {
-                    touch.Handled = true;
-                    touchIndex = i;
-                    return true;
-                }
-            }
-            return false;
+            return NextTouchedTile(touch => layer.GetTile(touch.Column, touch.Row) == tileValue, ref touchIndex, initialOnly);
         }
 
         /// <summary>
@@ -33,23 +23,7 @@ namespace CleanGame
         /// </summary>
         public void TileSetAgainst(int tileValue, RelativePosition position, Direction direction)
         {
-            Point point = GetRelativePosition(position);
-            switch (direction)
-            {
-                case Direction.Up:
-                    point.Y--;
-                    break;
-                case Direction.Right:
-                    point.X++;
-                    break;
-                case Direction.Down:
-                    point.Y++;
-                    break;
-                case Direction.Left:
-                    point.X--;
-                    break;
-            }
-            Point cell = CellAt(point);
+            Point cell = CellAgainst(position, direction);
             layer.SetTile(cell.X, cell.Y, tileValue);
         }
     }

@@ -138,6 +138,21 @@ namespace CleanGame
         /// </summary>
         public bool IsAgainstTile(TileCategoryName category, RelativePosition position, Direction direction)
         {
+            Point cell = CellAgainst(position, direction);
+            return layer.GetTileBase(cell.X, cell.Y).IsMember(category);
+        }
+
+        public void TileSetValue(int tileValue, RelativePosition position)
+        {
+            Point cell = CellAt(GetRelativePosition(position));
+            layer.SetTile(cell.X, cell.Y, tileValue);
+        }
+
+        /// <summary>
+        /// The cell one pixel beyond that point of the sprite in that direction.
+        /// </summary>
+        private Point CellAgainst(RelativePosition position, Direction direction)
+        {
             Point point = GetRelativePosition(position);
             switch (direction)
             {
@@ -154,14 +169,7 @@ namespace CleanGame
                     point.X--;
                     break;
             }
-            Point cell = CellAt(point);
-            return layer.GetTileBase(cell.X, cell.Y).IsMember(category);
-        }
-
-        public void TileSetValue(int tileValue, RelativePosition position)
-        {
-            Point cell = CellAt(GetRelativePosition(position));
-            layer.SetTile(cell.X, cell.Y, tileValue);
+            return CellAt(point);
         }
 
         /// <summary>
