@@ -50,7 +50,7 @@ namespace CleanGame
             get
             {
                 if (m_Font == null)
-                    m_Font = new Font(FontFamily.GenericMonospace, 9f, FontStyle.Bold, GraphicsUnit.Pixel);
+                    m_Font = new Font(FontFamily.GenericMonospace, 12f, FontStyle.Bold, GraphicsUnit.Pixel);
                 return m_Font;
             }
         }

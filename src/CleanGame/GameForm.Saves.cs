@@ -96,6 +96,9 @@ namespace CleanGame
             }
             m_CurrentMap = game.CurrentMap;
             m_OverlayMap = game.OverlayMap;
+            // Keys held while loading (the one that chose the load) read as released until they
+            // are, so the restored game does not take them for new presses.
+            m_KeysHeldSinceLoad = m_KeyState;
             foreach (PropertyInfo property in CounterProperties)
             {
                 int value;

@@ -16,6 +16,8 @@ namespace CleanGame
         private MapBase m_CurrentMap;
         private MapBase m_OverlayMap;
         private SpriteBase.InputBits m_KeyState;
+        private SpriteBase.InputBits m_KeysPressedSinceFrame;
+        private SpriteBase.InputBits m_KeysHeldSinceLoad;
         private SpriteBase.InputBits m_Player1Inputs;
         private Timer m_Timer;
 
@@ -104,7 +106,8 @@ namespace CleanGame
         }
 
         /// <summary>
-        /// Records a key going down or up: arrows, Ctrl, Space, Enter and Shift are player 1's.
+        /// Records a key going down or up: arrows, Ctrl, Space, Enter and Shift are player 1's. A
+        /// key pressed and released between two frames still counts as pressed in the next one.
         /// </summary>
         public void SetKeyState(Keys key, bool down)
         {
@@ -122,9 +125,14 @@ namespace CleanGame
                 default: return;
             }
             if (down)
+            {
                 m_KeyState |= bits;
+                m_KeysPressedSinceFrame |= bits;
+            }
             else
+            {
                 m_KeyState &= ~bits;
+            }
         }
 
         /// <summary>
@@ -152,7 +160,9 @@ namespace CleanGame
         /// </summary>
         public void Step()
         {
-            m_Player1Inputs = m_KeyState;
+            m_KeysHeldSinceLoad &= m_KeyState;
+            m_Player1Inputs = (m_KeyState | m_KeysPressedSinceFrame) & ~m_KeysHeldSinceLoad;
+            m_KeysPressedSinceFrame = 0;
             CloseDismissedMessages();
             m_CurrentMap.ExecuteRulesInternal();
             m_OverlayMap.ExecuteRulesInternal();

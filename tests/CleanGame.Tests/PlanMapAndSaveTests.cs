@@ -39,6 +39,7 @@ namespace CleanGame.Tests
                 using (Game game = new Game())
                 {
                     Counter.Money.CurrentValue = 7;
+                    Counter.Bombs.CurrentValue = 1;
                     OpenMenuAt(game, 150);
                     Press(game, Keys.Return);
                     Assert.IsType<SaveOrLoadGame_Map>(game.Map);
@@ -56,9 +57,10 @@ namespace CleanGame.Tests
                     Assert.Equal(1, Counter.SaveLoadDelete.CurrentValue);
                     game.Frames(1);
                     Assert.Equal(0, Counter.Money.CurrentValue);
-                    Press(game, Keys.Return);
+                    game.Frames(5, Keys.Return);
                     Assert.IsType<Tutorial_1_Map>(game.Map);
                     Assert.Equal(7, Counter.Money.CurrentValue);
+                    Assert.Equal(1, Counter.Bombs.CurrentValue);
                 }
             }
             finally
