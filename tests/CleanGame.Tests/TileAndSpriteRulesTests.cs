@@ -171,14 +171,14 @@ namespace CleanGame.Tests
                 Droplet melted = Main(game).m_Sprites.OfType<Droplet>().Single();
                 Assert.Equal(new Point(Column * 32 + 16, Row * 32 + 16), melted.GetRelativePosition(GeneralRules.RelativePosition.CenterMiddle));
                 game.Frames(2);
-                Assert.Empty(Main(game).m_Sprites.OfType<Droplet>().Where(d => d != melted));
+                Assert.DoesNotContain(Main(game).m_Sprites.OfType<Droplet>(), d => d != melted);
 
                 Main(game).SetTile(Column, Row + 1, 59);
                 game.Frames(1);
                 Droplet drip = Main(game).m_Sprites.OfType<Droplet>().Single(d => d != melted);
                 Assert.Equal(new Point(Column * 32 + 16, (Row + 2) * 32), drip.GetRelativePosition(GeneralRules.RelativePosition.TopCenter));
                 game.Frames(2);
-                Assert.Empty(Main(game).m_Sprites.OfType<Droplet>().Where(d => d != melted && d != drip));
+                Assert.DoesNotContain(Main(game).m_Sprites.OfType<Droplet>(), d => d != melted && d != drip);
                 Assert.Equal(59, Main(game).GetTile(Column, Row + 1));
             }
         }
