@@ -17,18 +17,10 @@ namespace CleanGame
         protected ByteLayer(Tileset tileset, MapBase parentMap, int leftBuffer, int topBuffer, int rightBuffer, int bottomBuffer,
             int columns, int rows, int virtualColumns, int virtualRows, Point position, SizeF scrollRate,
             int maxSpriteColumn, int maxSpriteRow, string name)
-            : base(tileset, parentMap, columns, rows, virtualColumns, virtualRows, position, scrollRate, name)
+            : base(tileset, parentMap, columns, rows, virtualColumns, virtualRows, position, scrollRate)
         {
             m_Tiles = new byte[columns, rows];
-            LoadTiles(Path.Combine(Path.Combine(DataFolder, "Data"), parentMap.GetType().Name + "." + name + ".txt"));
-        }
-
-        /// <summary>
-        /// The folder the program runs from.
-        /// </summary>
-        public static string DataFolder
-        {
-            get { return AppDomain.CurrentDomain.BaseDirectory; }
+            LoadTiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", parentMap.GetType().Name + "." + name + ".txt"));
         }
 
         private void LoadTiles(string path)

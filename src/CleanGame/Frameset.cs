@@ -37,11 +37,6 @@ namespace CleanGame
             return frameset;
         }
 
-        public string Name
-        {
-            get { return m_Name; }
-        }
-
         /// <summary>
         /// The system font the text frames and counters are written in.
         /// </summary>

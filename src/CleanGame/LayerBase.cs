@@ -19,7 +19,6 @@ namespace CleanGame
         private int m_VirtualRows;
         private Point m_CurrentPosition;
         private SizeF m_ScrollRate;
-        private string m_Name;
         [NonSerialized]
         private SpriteBase[] m_Injected;
         [NonSerialized]
@@ -29,7 +28,7 @@ namespace CleanGame
         public LayerSpriteCategoriesBase m_SpriteCategories;
 
         protected LayerBase(Tileset tileset, MapBase parentMap, int columns, int rows, int virtualColumns, int virtualRows,
-            Point position, SizeF scrollRate, string name)
+            Point position, SizeF scrollRate)
         {
             m_Tileset = tileset;
             m_Map = parentMap;
@@ -39,7 +38,6 @@ namespace CleanGame
             m_VirtualRows = Math.Max(rows, virtualRows);
             m_CurrentPosition = position;
             m_ScrollRate = scrollRate;
-            m_Name = name;
         }
 
         public Tileset Tileset
@@ -50,11 +48,6 @@ namespace CleanGame
         public MapBase ParentMap
         {
             get { return m_Map; }
-        }
-
-        public string Name
-        {
-            get { return m_Name; }
         }
 
         public int Columns

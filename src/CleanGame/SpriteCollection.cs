@@ -37,11 +37,6 @@ namespace CleanGame
             m_Sprites.Remove(sprite);
         }
 
-        public bool Contains(SpriteBase sprite)
-        {
-            return m_Sprites.Contains(sprite);
-        }
-
         public int IndexOf(SpriteBase sprite)
         {
             return m_Sprites.IndexOf(sprite);
