@@ -177,8 +177,7 @@ namespace CleanGame
         /// </summary>
         private Point CellAt(Point point)
         {
-            return new Point((int)Math.Floor((double)point.X / layer.Tileset.TileWidth),
-                (int)Math.Floor((double)point.Y / layer.Tileset.TileHeight));
+            return new Point(FloorDivide(point.X, layer.Tileset.TileWidth), FloorDivide(point.Y, layer.Tileset.TileHeight));
         }
 
         private Rectangle CellRectangle(int column, int row)
