@@ -162,12 +162,26 @@ namespace CleanGame
         /// Shortens the velocity so that the next move ends outside the solid tiles, sideways
         /// first, pixel by pixel. Moving sideways into a slope (or a step of SlopeStep pixels)
         /// lifts a sprite that is not rising, and a sprite walking on the ground sinks with the
-        /// ground falling away: both move it at once. True when the velocity changed.
+        /// ground falling away: both move it at once. Solid that lies within the rows the solid
+        /// box already overlaps solid in does not stop it, so that a sprite can leave it. True
+        /// when the velocity changed.
         /// </summary>
         public bool ReactToSolid()
         {
             bool changed = false;
             Rectangle box = SolidRectangle;
+            int overlappedTop = box.Bottom, overlappedBottom = box.Top;
+            if (IsSolid(box, int.MaxValue))
+            {
+                for (int row = box.Top; row < box.Bottom; row++)
+                {
+                    if (IsSolid(new Rectangle(box.X, row, box.Width, 1), int.MaxValue))
+                    {
+                        overlappedTop = Math.Min(overlappedTop, row);
+                        overlappedBottom = row + 1;
+                    }
+                }
+            }
             int columns = (int)Math.Floor(x + dx) - box.X;
             int step = Math.Sign(columns);
             bool walking = dy >= 0 && IsSolid(Offset(box, 0, 1), box.Bottom);
@@ -176,7 +190,7 @@ namespace CleanGame
             {
                 Rectangle next = Offset(box, i * step, climb);
                 int lift = 0;
-                while (lift <= SlopeStep && IsSolid(Offset(next, 0, -lift), int.MaxValue))
+                while (lift <= SlopeStep && IsSolid(Offset(next, 0, -lift), int.MaxValue, overlappedTop, overlappedBottom))
                     lift++;
                 if (lift > SlopeStep || (lift > 0 && dy < 0))
                 {
@@ -185,11 +199,11 @@ namespace CleanGame
                     break;
                 }
                 climb -= lift;
-                if (walking && lift == 0 && !IsSolid(Offset(next, 0, 1), next.Bottom))
+                if (walking && lift == 0 && !IsSolid(Offset(next, 0, 1), next.Bottom, overlappedTop, overlappedBottom))
                 {
                     for (int sink = 1; sink <= SlopeStep; sink++)
                     {
-                        if (IsSolid(Offset(next, 0, sink + 1), next.Bottom))
+                        if (IsSolid(Offset(next, 0, sink + 1), next.Bottom, overlappedTop, overlappedBottom))
                         {
                             climb += sink;
                             break;
@@ -206,7 +220,7 @@ namespace CleanGame
             int count = rows == 0 && dy > 0 ? 1 : Math.Abs(rows);
             for (int i = 1; i <= count; i++)
             {
-                if (IsSolid(Offset(box, 0, i * step), dy > 0 ? box.Bottom : int.MaxValue))
+                if (IsSolid(Offset(box, 0, i * step), dy > 0 ? box.Bottom : int.MaxValue, overlappedTop, overlappedBottom))
                 {
                     dy = box.Y + (i - 1) * step - y;
                     changed = true;
@@ -449,9 +463,10 @@ namespace CleanGame
         /// <summary>
         /// Whether the rectangle overlaps the solid part of a tile, by the sprite's Solidity.
         /// Shapes solid only from above count only where their top is at or below fromAbove,
-        /// the bottom of a box coming down; int.MaxValue leaves them out.
+        /// the bottom of a box coming down; int.MaxValue leaves them out. Solid pixels that all
+        /// lie in the rows from overlappedTop to before overlappedBottom do not count.
         /// </summary>
-        private bool IsSolid(Rectangle rect, int fromAbove)
+        private bool IsSolid(Rectangle rect, int fromAbove, int overlappedTop = 0, int overlappedBottom = 0)
         {
             LayerBase layer = ParentLayer;
             int width = layer.Tileset.TileWidth;
@@ -467,8 +482,10 @@ namespace CleanGame
                     {
                         int solidTop = top + shape.GetTop(px - left, width, height);
                         int solidBottom = top + shape.GetBottom(px - left, width, height);
-                        if (solidTop < solidBottom && solidTop < rect.Bottom && solidBottom > rect.Top
-                            && !(shape.OnlyFromAbove && solidTop < fromAbove))
+                        int first = Math.Max(solidTop, rect.Top);
+                        int last = Math.Min(solidBottom, rect.Bottom);
+                        if (first < last && !(shape.OnlyFromAbove && solidTop < fromAbove)
+                            && !(first >= overlappedTop && last <= overlappedBottom))
                             return true;
                     }
                 }

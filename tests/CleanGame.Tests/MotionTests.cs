@@ -222,6 +222,34 @@ namespace CleanGame.Tests
             }
         }
 
+        [Fact]
+        public void ATorchThrownFromTheFloorLeavesItRisesAndFalls()
+        {
+            using (Game game = new Game())
+            {
+                Player player = PlayerOf(game);
+                game.Frames(40);
+                game.Frames(1, Keys.Space); // dismisses the welcome message
+                Place(player, 1280, Floor);
+                Counter.ThrowableTorches.CurrentValue = 1;
+                Counter.SelectedInventory.CurrentValue = 8;
+                game.Frames(1, Keys.Return);
+
+                ThrownTorch torch = player.ParentLayer.m_Sprites.OfType<ThrownTorch>().Single();
+                double startX = torch.x, startY = torch.y, highest = torch.y;
+                for (int i = 0; i < 10; i++)
+                {
+                    game.Frames(1);
+                    highest = Math.Min(highest, torch.y);
+                }
+                game.Frames(30);
+
+                Assert.True(torch.x > startX + 30, "left, to " + torch.x);
+                Assert.True(highest < startY - 10, "rose to " + highest);
+                Assert.True(torch.y > highest + 10, "fell to " + torch.y);
+            }
+        }
+
         private static Player PlayerOf(Game game)
         {
             return ((Tutorial_1_Map)game.Map).Main.m_Sprites.OfType<Player>().First();
