@@ -12,6 +12,8 @@ namespace CleanGame.Tests
     {
         // The shipped floor is row 47: its top is y 1504, where the 30-pixel-high player stands at 1474.
         private const int Floor = 1474;
+        // From column 190 on, the shipped tutorial has nothing over its floor.
+        private const int Clear = 200;
 
         [Fact]
         public void ThePlayerFallsWalksJumpsAndTheViewFollows()
@@ -23,6 +25,7 @@ namespace CleanGame.Tests
                 game.Frames(40);
                 Assert.Equal(Floor, player.PixelY);
                 game.Frames(1, Keys.Space); // dismisses the welcome message
+                Place(player, Clear * 32, Floor);
                 game.Frames(1);
                 double start = player.x;
                 Point view = main.CurrentPosition;
@@ -86,10 +89,10 @@ namespace CleanGame.Tests
                 Type[] hill = { typeof(UphillTileShape), typeof(SolidTileShape), typeof(DownhillTileShape), typeof(UphillLeftTileShape),
                     typeof(UphillRightTileShape), typeof(DownhillLeftTileShape), typeof(DownhillRightTileShape) };
                 for (int i = 0; i < hill.Length; i++)
-                    main.SetTile(40 + i, 46, TileOf(hill[i]));
-                main.SetTile(50, 45, 1);
-                main.SetTile(50, 46, 1);
-                Place(player, 1200, Floor);
+                    main.SetTile(Clear + i, 46, TileOf(hill[i]));
+                main.SetTile(Clear + 10, 45, 1);
+                main.SetTile(Clear + 10, 46, 1);
+                Place(player, Clear * 32 - 80, Floor);
                 game.Frames(1);
 
                 int highest = Floor;
@@ -102,7 +105,7 @@ namespace CleanGame.Tests
 
                 Assert.Equal(1472 - 30, highest);
                 Assert.Equal(Floor, player.PixelY);
-                Assert.Equal(50 * 32 - 24, player.PixelX);
+                Assert.Equal((Clear + 10) * 32 - 24, player.PixelX);
                 Assert.True(player.Blocked(SpriteBase.Direction.Right));
             }
         }
