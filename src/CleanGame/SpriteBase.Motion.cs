@@ -320,17 +320,28 @@ namespace CleanGame
         }
 
         /// <summary>
-        /// On a conveyor, the velocity becomes relative to the belt, so that inertia slows the
-        /// sprite toward the belt's speed; ReactToConveyor makes it absolute again.
+        /// Notes the way the conveyor under the sprite runs, for ReactToConveyor.
         /// </summary>
         public void LandOnConveyor(double speed)
         {
-            dx -= ConveyorDirection() * speed;
+            m_Conveyor = ConveyorDirection();
         }
 
+        /// <summary>
+        /// A sprite that stood on a conveyor is carried that way at once, as far as solid tiles
+        /// let it; its own velocity stays as it was.
+        /// </summary>
         public void ReactToConveyor(double speed)
         {
-            dx += ConveyorDirection() * speed;
+            if (m_Conveyor == 0)
+                return;
+            double ownDx = dx, ownDy = dy;
+            dx = m_Conveyor * speed;
+            dy = 0;
+            ReactToSolid();
+            x += dx;
+            dx = ownDx;
+            dy = ownDy;
         }
 
         /// <summary>

@@ -63,6 +63,11 @@ namespace CleanGame
         protected SpriteBase m_Platform;
 
         /// <summary>
+        /// 1 or -1 while the sprite stands on a conveyor running right or left, else 0.
+        /// </summary>
+        private int m_Conveyor;
+
+        /// <summary>
         /// True for a sprite added at run time, which leaves its layer when deactivated.
         /// </summary>
         protected internal bool m_IsDynamic;

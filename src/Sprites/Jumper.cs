@@ -88,7 +88,7 @@ namespace Sprites
         /// </summary>
         protected override void ExecuteRules()
         {
-            // On a conveyor its speed is taken relative to the belt until ReactToConveyor.
+            // A conveyor under it carries it in ReactToConveyor.
             LandOnConveyor(1.4);
             if (Blocked(Direction.Down) || IsRidingPlatform())
             {

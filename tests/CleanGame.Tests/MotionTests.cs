@@ -167,14 +167,19 @@ namespace CleanGame.Tests
                     int tile = Enumerable.Range(0, Tileset.MainTiles.TileCount).First(t => Tileset.MainTiles[t].IsMember(conveyor));
                     for (int column = 30; column < 50; column++)
                         player.ParentLayer.SetTile(column, 47, tile);
+                    Package package = player.ParentLayer.m_Sprites.OfType<Package>().First();
+                    package.isActive = true;
+                    Place(package, 1120, 1472);
                     Place(player, 1280, Floor);
 
                     game.Frames(60);
 
-                    double moved = (player.x - 1280) * (conveyor == TileCategoryName.ConveyorRight ? 1 : -1);
-                    Assert.InRange(moved, 40, 84);
+                    int way = conveyor == TileCategoryName.ConveyorRight ? 1 : -1;
+                    Assert.InRange((player.x - 1280) * way, 40, 85);
+                    Assert.InRange((package.x - 1120) * way, 40, 85);
                     Assert.Equal(Floor, player.PixelY);
-                    Assert.InRange(Math.Abs(player.dx), 1.2, 1.4);
+                    Assert.Equal(1472, package.PixelY);
+                    Assert.InRange(Math.Abs(player.dx) + Math.Abs(package.dx), 0, 0.01);
                 }
             }
         }
