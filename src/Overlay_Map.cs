@@ -519,9 +519,9 @@ public class Overlay_Map: MapBase
 
             /// <summary>
             /// While Button2 is held and access is allowed, the layer moves 32 right per frame
-            /// until X reaches 80; otherwise it moves 32 left until X reaches -512. Both bounds are
-            /// checked before the step, so from -480 the X values run -448 ... 80 and the layer
-            /// stops exactly at 80. Going back from 80 it reaches -480, then -512, then stops.
+            /// until X reaches 80; otherwise it moves 32 left until X reaches -512. No step passes
+            /// its bound, so from -480 the X values run -448 ... 64, 80 and the layer stops exactly
+            /// at 80. Going back from 80 it reaches -496, then -512, then stops.
             /// </summary>
             public override void ExecuteRulesInternal()
             {
@@ -529,7 +529,7 @@ public class Overlay_Map: MapBase
                 {
                     if (ParentLayer.CurrentPosition.X < 80)
                     {
-                        ParentLayer.CurrentPosition = new System.Drawing.Point(ParentLayer.CurrentPosition.X + 32, ParentLayer.CurrentPosition.Y);
+                        ParentLayer.CurrentPosition = new System.Drawing.Point(Math.Min(ParentLayer.CurrentPosition.X + 32, 80), ParentLayer.CurrentPosition.Y);
                     }
 
                 }
@@ -537,7 +537,7 @@ public class Overlay_Map: MapBase
                 {
                     if (ParentLayer.CurrentPosition.X > -512)
                     {
-                        ParentLayer.CurrentPosition = new System.Drawing.Point(ParentLayer.CurrentPosition.X - 32, ParentLayer.CurrentPosition.Y);
+                        ParentLayer.CurrentPosition = new System.Drawing.Point(Math.Max(ParentLayer.CurrentPosition.X - 32, -512), ParentLayer.CurrentPosition.Y);
                     }
 
                 }

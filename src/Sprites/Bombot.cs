@@ -155,9 +155,8 @@ namespace Sprites
                 // waits.
                 SetInputState(InputBits.Right | InputBits.Left, false);
 
-                // These equality tests fire on exactly one tick each; if WaitAfter is 0 both
-                // targets are equal and the throw branch wins, so the timer never resets and keeps
-                // counting up.
+                // The throw fires on exactly one tick; if WaitAfter is 0 both targets are equal
+                // and the throw branch wins, so the timer resets on the next tick.
                 if (BehaviorTimer == MoveTime + WaitBefore)
                 {
                     AddSpriteHere(typeof(Bomb), RelativePosition.TopCenter, RelativePosition.TopCenter);
@@ -177,7 +176,7 @@ namespace Sprites
                         SetTargetParameter("dx", 4);
                     }
                 }
-                else if (BehaviorTimer == MoveTime + WaitBefore + WaitAfter) //WaitAfter and WaitBefore= wait times
+                else if (BehaviorTimer >= MoveTime + WaitBefore + WaitAfter) //WaitAfter and WaitBefore= wait times
                 {
                     // Resetting to 0 restarts the walk, which begins again on the next tick once
                     // the timer is incremented to 1.

@@ -140,7 +140,7 @@ namespace CleanGame.Tests
                 LayerBase selector = ((Overlay_Map)game.Window.OverlayMap).InventorySelector;
                 PlacePlayer(game, 1000, 1474);
                 game.Frames(20, Keys.Space);
-                Assert.InRange(selector.CurrentPosition.X, 80, 111);
+                Assert.Equal(80, selector.CurrentPosition.X);
                 game.Frames(20);
                 Assert.Equal(-512, selector.CurrentPosition.X);
                 PlaceOnCyanButton(game);

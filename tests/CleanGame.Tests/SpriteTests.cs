@@ -230,6 +230,24 @@ namespace CleanGame.Tests
         }
 
         [Fact]
+        public void TheBombotWalksThrowsABombAndStartsOverEvenWithNoWaitAfter()
+        {
+            using (Game game = new Game())
+            {
+                Bombot bombot = Add<Bombot>(game, 1280, Floor - 32, (int)Bombot.State.Right);
+                bombot.MoveTime = 10;
+                bombot.WaitBefore = 5;
+
+                game.Frames(9);
+                Assert.True(bombot.x > 1290);
+                game.Frames(6);
+                Assert.Single(Main(game).m_Sprites.OfType<Bomb>());
+                game.Frames(16);
+                Assert.Equal(2, Main(game).m_Sprites.OfType<Bomb>().Count());
+            }
+        }
+
+        [Fact]
         public void TheWormTurnsAtAWallAndDigsThroughDiggableGround()
         {
             using (Game game = new Game())
