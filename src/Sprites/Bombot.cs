@@ -122,13 +122,13 @@ namespace Sprites
             // leaves on tick 80 and the cycle resets on tick 120.
             if (BehaviorTimer < MoveTime) //MoveTime=duration of movement.
             {
-                if (IsInState(0, 0))
+                if (IsInState((int)State.Right, (int)State.Right))
                 {
                     // On hitting a wall the walker turns and drops the old direction's input the
                     // same tick, so it does not push back into the wall.
                     if (Blocked(Direction.Right))
                     {
-                        SwitchToState(1, RelativePosition.BottomCenter);
+                        SwitchToState((int)State.Left, RelativePosition.BottomCenter);
                         SetInputState(InputBits.Right, false);
                     }
                     else
@@ -140,7 +140,7 @@ namespace Sprites
                 {
                     if (Blocked(Direction.Left))
                     {
-                        SwitchToState(0, RelativePosition.BottomCenter);
+                        SwitchToState((int)State.Right, RelativePosition.BottomCenter);
                         SetInputState(InputBits.Left, false);
                     }
                     else
@@ -165,9 +165,8 @@ namespace Sprites
                     SelectLastCreatedSprite();
                     SetTargetParameter("dy", -4);
 
-                    // State 1 is Left; the bomb is thrown up at dy -4 and sideways in the facing
-                    // direction.
-                    if (IsInState(1, 1))
+                    // The bomb is thrown up at dy -4 and sideways in the facing direction.
+                    if (IsInState((int)State.Left, (int)State.Left))
                     {
                         SetTargetParameter("dx", -4);
                     }

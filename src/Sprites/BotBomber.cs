@@ -10,7 +10,7 @@ using CleanGame;
 
 // BotBomber -- once you get energy from an energy source.
 // pick up this dude, and carry him to a bomb generator.
-// he will promply generate a bomb for you.
+// he will promptly generate a bomb for you.
 
 namespace Sprites
 {
@@ -160,11 +160,11 @@ namespace Sprites
 			if(TargetIndex >= 0)
 			{
 				// Absorb some energy
-				if(IsInState(0,0))
+				if(IsInState((int)State.Bomb, (int)State.Bomb))
 				{
 					AddSpriteHere(typeof(Bomb), RelativePosition.TopCenter, RelativePosition.BottomCenter);
 				}
-				if(IsInState(1,1))
+				if(IsInState((int)State.Water, (int)State.Water))
 				{
 					AddSpriteHere(typeof(Droplet), RelativePosition.BottomCenter, RelativePosition.TopCenter);
 				}

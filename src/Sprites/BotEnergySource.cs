@@ -8,7 +8,7 @@ using OpenTK.Graphics.OpenGL;
 using OpenTK.Input;
 using CleanGame;
 
-// BotEnergySource -- generates emergy to feed bots.  Can take it,
+// BotEnergySource -- generates energy to feed bots.  Can take it,
 // and then fire it into things.
 
 namespace Sprites
@@ -126,12 +126,12 @@ namespace Sprites
                 // edge.
                 StickToAttached(RelativePosition.LeftMiddle, RelativePosition.RightMiddle);
 
-                if (IsInState(0, 0))
+                if (IsInState((int)State.Always, (int)State.Always))
                 {
                     DoGenerate = 1;
                 }
 
-                if (IsInState(1, 1))
+                if (IsInState((int)State.OnCollision, (int)State.OnCollision))
                 {
                     TargetIndex = TestCollisionRect(ParentLayer.m_SpriteCategories.Enemies);
                     if (TargetIndex >= 0)
@@ -140,7 +140,7 @@ namespace Sprites
                     }
                 }
 
-                if (IsInState(2, 2))
+                if (IsInState((int)State.OnSplash, (int)State.OnSplash))
                 {
                     TargetIndex = TestCollisionRect(ParentLayer.m_SpriteCategories.Water);
                     if (TargetIndex >= 0)

@@ -160,17 +160,17 @@ namespace Sprites
             if (HurtFlag == 2)
             {
                 HurtFlag--;
-                if (IsInState(0, 0) || IsInState(3, 3))
+                if (IsInState((int)State.Right, (int)State.Right) || IsInState((int)State.Crouch_right, (int)State.Crouch_right))
                 {
                     dx = -4;
                     dy = -4;
-                    SwitchToState(5, RelativePosition.BottomCenter);
+                    SwitchToState((int)State.Falling_right, RelativePosition.BottomCenter);
                 }
-                else if (IsInState(0, 4))
+                else if (IsInState((int)State.Right, (int)State.Crouch_left))
                 {
                     dx = 4;
                     dy = -4;
-                    SwitchToState(6, RelativePosition.BottomCenter);
+                    SwitchToState((int)State.Falling_left, RelativePosition.BottomCenter);
                 }
                 InvincibleTimer = 120;
                 ModulateAlpha = 128;
@@ -247,12 +247,12 @@ namespace Sprites
             }
 
             // Climbing
-            if (IsInState(2, (int)State.Climbing))
+            if (IsInState((int)State.Climbing, (int)State.Climbing))
             {
                 //Detach
                 if (!IsOnTile(TileCategoryName.Climbable, RelativePosition.CenterMiddle))
                 {
-                    if (SwitchToState(5, RelativePosition.CenterMiddle))
+                    if (SwitchToState((int)State.Falling_right, RelativePosition.CenterMiddle))
                         SetSolidity(Solidity.Standard);
                 }
                 //Accelerate
@@ -275,13 +275,13 @@ namespace Sprites
                 if (Blocked(Direction.Down) || IsRidingPlatform())
                 {
                     //Land
-                    if (IsInState(5, (int)State.Falling_right))
+                    if (IsInState((int)State.Falling_right, (int)State.Falling_right))
                     {
-                        SwitchToState(0, RelativePosition.BottomCenter);
+                        SwitchToState((int)State.Right, RelativePosition.BottomCenter);
                     }
-                    if (IsInState(6, (int)State.Falling_left))
+                    if (IsInState((int)State.Falling_left, (int)State.Falling_left))
                     {
-                        SwitchToState(1, RelativePosition.BottomCenter);
+                        SwitchToState((int)State.Left, RelativePosition.BottomCenter);
                     }
                     //Jump or Crouch
                     if (!IsInputPressed(InputBits.Button2, false))
@@ -292,7 +292,7 @@ namespace Sprites
                             if (IsRidingPlatform())
                                 StopRiding();
                             //Attempt to uncrouch during spin jump:
-                            if (IsInState(3, (int)State.Crouch_left) && UnCrouch())
+                            if (IsInState((int)State.Crouch_right, (int)State.Crouch_left) && UnCrouch())
                             {
                                 AlterYVelocity(-8);
                             }
@@ -303,13 +303,13 @@ namespace Sprites
                         }
                         if (IsInputPressed(InputBits.Down, false))
                         {
-                            if (IsInState(1, (int)State.Left))
+                            if (IsInState((int)State.Left, (int)State.Left))
                             {
-                                SwitchToState(4, RelativePosition.BottomCenter);
+                                SwitchToState((int)State.Crouch_left, RelativePosition.BottomCenter);
                             }
-                            if (IsInState(0, (int)State.Right))
+                            if (IsInState((int)State.Right, (int)State.Right))
                             {
-                                SwitchToState(3, RelativePosition.BottomCenter);
+                                SwitchToState((int)State.Crouch_right, RelativePosition.BottomCenter);
                             }
                         }
                     }
@@ -317,32 +317,32 @@ namespace Sprites
                 else
                 {
                     //Fall
-                    if (IsInState(0, (int)State.Right) || IsInState(3, (int)State.Crouch_right))
+                    if (IsInState((int)State.Right, (int)State.Right) || IsInState((int)State.Crouch_right, (int)State.Crouch_right))
                     {
-                        SwitchToState(5, RelativePosition.BottomCenter);
+                        SwitchToState((int)State.Falling_right, RelativePosition.BottomCenter);
                     }
-                    if (IsInState(1, (int)State.Left) || IsInState(4, (int)State.Crouch_left))
+                    if (IsInState((int)State.Left, (int)State.Left) || IsInState((int)State.Crouch_left, (int)State.Crouch_left))
                     {
-                        SwitchToState(6, RelativePosition.BottomCenter);
+                        SwitchToState((int)State.Falling_left, RelativePosition.BottomCenter);
                     }
                 }
                 // Accelerate
                 if (!IsInputPressed(InputBits.Button2, false))
                 {
-                    if (IsInState(3, (int)State.Crouch_left))
+                    if (IsInState((int)State.Crouch_right, (int)State.Crouch_left))
                         AccelerateByInputs(2, 1, true);
                     else
                         AccelerateByInputs(5, 4, true);
                     //Start climbing
                     if (((IsInputPressed(InputBits.Up, false) && IsOnTile(TileCategoryName.Climbable, RelativePosition.CenterMiddle)) || (IsInputPressed(InputBits.Down, false))) && IsOnTile(TileCategoryName.Climbable, RelativePosition.BottomCenter))
                     {
-                        if (SwitchToState(2, RelativePosition.BottomCenter))
+                        if (SwitchToState((int)State.Climbing, RelativePosition.BottomCenter))
                             SetSolidity(Solidity.Climbing_solidity);
                     }
                     //Transition to climbing at ladder base
                     else if (IsInputPressed(InputBits.Down, false) && IsAgainstTile(TileCategoryName.Climbable, RelativePosition.BottomCenter, Direction.Down))
                     {
-                        if (SwitchToState(2, RelativePosition.BottomCenter))
+                        if (SwitchToState((int)State.Climbing, RelativePosition.BottomCenter))
                         {
                             AlterYVelocity(2);
                             SetSolidity(Solidity.Climbing_solidity);
@@ -375,21 +375,21 @@ namespace Sprites
                         {
                             AddSpriteHere(typeof (BotMover), RelativePosition.CenterMiddle, RelativePosition.CenterMiddle);
                             SelectLastCreatedSprite();
-                            SetTargetParameter("state", 4);
+                            SetTargetParameter("state", (int)BotMover.State.Follow);
                         }
                         if (Counter.SelectedInventory.CurrentValue == 4)
                         {
                             AddSpriteHere(typeof (BotEnergySource), RelativePosition.CenterMiddle, RelativePosition.CenterMiddle);
                             SelectLastCreatedSprite();
                             SetTargetParameter("Energy", 200);
-                            SetTargetParameter("state", 1);
+                            SetTargetParameter("state", (int)BotEnergySource.State.OnCollision);
                         }
                         if (Counter.SelectedInventory.CurrentValue == 5)
                         {
                             AddSpriteHere(typeof(BotEnergySource), RelativePosition.CenterMiddle, RelativePosition.CenterMiddle);
                             SelectLastCreatedSprite();
                             SetTargetParameter("Energy", 200);
-                            SetTargetParameter("state", 2);
+                            SetTargetParameter("state", (int)BotEnergySource.State.OnSplash);
                         }
                         if (Counter.SelectedInventory.CurrentValue == 6)
                         {
@@ -399,17 +399,17 @@ namespace Sprites
                         {
                             AddSpriteHere(typeof (BotBomber), RelativePosition.CenterMiddle, RelativePosition.CenterMiddle);
                             SelectLastCreatedSprite();
-                            SetTargetParameter("state", 1);
+                            SetTargetParameter("state", (int)BotBomber.State.Water);
                         }
                         if (Counter.SelectedInventory.CurrentValue == 8
                             && !ChangeCounter(Counter.ThrowableTorches, CounterOperation.DecrementAndStop))
                         {
-                            if (IsInState(0, 0) || IsInState(3, 3) || IsInState(5, 5))
+                            if (IsInState((int)State.Right, (int)State.Right) || IsInState((int)State.Crouch_right, (int)State.Crouch_right) || IsInState((int)State.Falling_right, (int)State.Falling_right))
                             {
                                 AddSpriteHere(typeof(ThrownTorch), RelativePosition.TopRight, RelativePosition.TopRight);
                                 SelectLastCreatedSprite();
                                 SetTargetParameter("dx", 6);
-                                SetTargetParameter("state", 1);
+                                SetTargetParameter("state", (int)ThrownTorch.State.Right);
                             }
                             else
                             {
@@ -436,32 +436,32 @@ namespace Sprites
                 {
                     if (IsInputPressed(InputBits.Left, false))
                     {
-                        if (IsInState(0, (int)State.Right))
+                        if (IsInState((int)State.Right, (int)State.Right))
                         {
-                            SwitchToState(1, RelativePosition.BottomCenter);
+                            SwitchToState((int)State.Left, RelativePosition.BottomCenter);
                         }
-                        if (IsInState(3, (int)State.Crouch_right))
+                        if (IsInState((int)State.Crouch_right, (int)State.Crouch_right))
                         {
-                            SwitchToState(4, RelativePosition.BottomCenter);
+                            SwitchToState((int)State.Crouch_left, RelativePosition.BottomCenter);
                         }
-                        if (IsInState(5, (int)State.Falling_right))
+                        if (IsInState((int)State.Falling_right, (int)State.Falling_right))
                         {
-                            SwitchToState(6, RelativePosition.BottomCenter);
+                            SwitchToState((int)State.Falling_left, RelativePosition.BottomCenter);
                         }
                     }
                     if (IsInputPressed(InputBits.Right, false))
                     {
-                        if (IsInState(1, (int)State.Left))
+                        if (IsInState((int)State.Left, (int)State.Left))
                         {
-                            SwitchToState(0, RelativePosition.BottomCenter);
+                            SwitchToState((int)State.Right, RelativePosition.BottomCenter);
                         }
-                        if (IsInState(4, (int)State.Crouch_left))
+                        if (IsInState((int)State.Crouch_left, (int)State.Crouch_left))
                         {
-                            SwitchToState(3, RelativePosition.BottomCenter);
+                            SwitchToState((int)State.Crouch_right, RelativePosition.BottomCenter);
                         }
-                        if (IsInState(6, (int)State.Falling_left))
+                        if (IsInState((int)State.Falling_left, (int)State.Falling_left))
                         {
-                            SwitchToState(5, RelativePosition.BottomCenter);
+                            SwitchToState((int)State.Falling_right, RelativePosition.BottomCenter);
                         }
                     }
                 }
@@ -525,11 +525,11 @@ namespace Sprites
         public bool UnCrouch()
         {
             System.Diagnostics.Debug.Assert(isActive, "Attempted to execute UnCrouch on an inactive sprite");
-            if (IsInState(4, (int)State.Crouch_left))
-                return SwitchToState(1, RelativePosition.BottomCenter);
-            else if (IsInState(3, (int)State.Crouch_right))
-                return SwitchToState(0, RelativePosition.BottomCenter);
-            return IsInState(0, (int)State.Left);
+            if (IsInState((int)State.Crouch_left, (int)State.Crouch_left))
+                return SwitchToState((int)State.Left, RelativePosition.BottomCenter);
+            else if (IsInState((int)State.Crouch_right, (int)State.Crouch_right))
+                return SwitchToState((int)State.Right, RelativePosition.BottomCenter);
+            return IsInState((int)State.Right, (int)State.Left);
         
         }
 

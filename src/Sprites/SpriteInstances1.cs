@@ -83,42 +83,42 @@ namespace Sprites
 
             //begin definition of Up
 
-            m_SpriteStates[0] = new SpriteState(32, 32, frames, bounds, new TileFrame[] {
+            m_SpriteStates[(int)State.Up] = new SpriteState(32, 32, frames, bounds, new TileFrame[] {
                 new TileFrame(1, 0)});
 
             //begin definition of Right
 
-            m_SpriteStates[1] = new SpriteState(32, 32, frames, bounds, new TileFrame[] {
+            m_SpriteStates[(int)State.Right] = new SpriteState(32, 32, frames, bounds, new TileFrame[] {
                 new TileFrame(1, 1)});
 
             //begin definition of Down
 
-            m_SpriteStates[2] = new SpriteState(32, 32, frames, bounds, new TileFrame[] {
+            m_SpriteStates[(int)State.Down] = new SpriteState(32, 32, frames, bounds, new TileFrame[] {
                 new TileFrame(1, 2)});
 
             //begin definition of Left
 
-            m_SpriteStates[3] = new SpriteState(32, 32, frames, bounds, new TileFrame[] {
+            m_SpriteStates[(int)State.Left] = new SpriteState(32, 32, frames, bounds, new TileFrame[] {
                 new TileFrame(1, 3)});
 
             //begin definition of UpLaunched
 
-            m_SpriteStates[4] = new SpriteState(32, 32, frames, bounds, new TileFrame[] {
+            m_SpriteStates[(int)State.UpLaunched] = new SpriteState(32, 32, frames, bounds, new TileFrame[] {
                 new TileFrame(1, 4)});
 
             //begin definition of RightLaunched
 
-            m_SpriteStates[5] = new SpriteState(32, 32, frames, bounds, new TileFrame[] {
+            m_SpriteStates[(int)State.RightLaunched] = new SpriteState(32, 32, frames, bounds, new TileFrame[] {
                 new TileFrame(1, 5)});
 
             //begin definition of DownLaunched
 
-            m_SpriteStates[6] = new SpriteState(32, 32, frames, bounds, new TileFrame[] {
+            m_SpriteStates[(int)State.DownLaunched] = new SpriteState(32, 32, frames, bounds, new TileFrame[] {
                 new TileFrame(1, 6)});
 
             //begin definition of LeftLaunched
 
-            m_SpriteStates[7] = new SpriteState(32, 32, frames, bounds, new TileFrame[] {
+            m_SpriteStates[(int)State.LeftLaunched] = new SpriteState(32, 32, frames, bounds, new TileFrame[] {
                 new TileFrame(1, 7)});
         }
 
@@ -302,8 +302,8 @@ namespace Sprites
                 if (StartY == 0)
                     StartY = PixelY;
                 PushTowardCategory(ParentLayer.m_SpriteCategories.Player, 0, 50);
-                // Splits the direction to the player into 36 polar states. State 27 is taken as
-                // straight up, as the existing comment notes.
+                // Splits the direction to the player into 36 polar states, of which 27 is straight
+                // up.
                 PlayerDirection = GetPolarStateByVector(0, 36);
                 if (PlayerDirection == 27) // up
                 {
@@ -573,7 +573,7 @@ namespace Sprites
                                         LengthTemp = SeedsTemp % 10;
                                         SetTargetParameter("Seeds", LengthTemp);
                                         SeedsTemp = SeedsTemp / 10;
-                                        SetTargetParameter("state", 2); //Left
+                                        SetTargetParameter("state", (int)State.Left);
                                         TileSetValue(37, RelativePosition.CenterMiddle);
                                     }
                                     // Right branch length, taken from the next digit after the
@@ -589,7 +589,7 @@ namespace Sprites
                                         LengthTemp = SeedsTemp % 10;
                                         SetTargetParameter("Seeds", LengthTemp);
                                         SeedsTemp = SeedsTemp / 10;
-                                        SetTargetParameter("state", 1); //Right
+                                        SetTargetParameter("state", (int)State.Right);
                                         // If a left branch was placed at this same fork, tile 41
                                         // is set in place of 36, so a cell with both branches gets
                                         // one combined tile.
