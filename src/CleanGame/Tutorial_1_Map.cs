@@ -838,7 +838,6 @@ namespace CleanGame
 							// The chute has exactly one coordinate, so index 0 is its only valid
 							// index.
 							this.TransportToPoint(this.m_ParentLayer.m_CyanPackage, (Point)this.m_ParentLayer.m_CyanChute[0]);
-							this.TransportToPoint(this.m_ParentLayer.m_CyanPackage, (Point)this.m_ParentLayer.m_CyanChute[0]);
 						}
 						// Runs on every frame the player stands on the button, pressed or not,
 						// keeping the CanAccessInventory counter at its minimum.
@@ -1196,7 +1195,6 @@ namespace CleanGame
 						if (IsInputPressed(this.m_ParentLayer.m_Player_1, SpriteBase.InputBits.Button2, true))
 						{
 							this.ActivateSprite(m_ParentLayer.m_PinkPackage);
-							this.TransportToPoint(this.m_ParentLayer.m_PinkPackage, (Point)this.m_ParentLayer.m_PinkChute[0]);
 							this.TransportToPoint(this.m_ParentLayer.m_PinkPackage, (Point)this.m_ParentLayer.m_PinkChute[0]);
 						}
 						this.ChangeCounter(Counter.CanAccessInventory, CounterOperation.SetToMinimum);
@@ -1701,7 +1699,6 @@ namespace CleanGame
 						if (IsInputPressed(this.m_ParentLayer.m_Player_1, SpriteBase.InputBits.Button2, true))
 						{
 							this.ActivateSprite(m_ParentLayer.m_YellowPackage);
-							this.TransportToPoint(this.m_ParentLayer.m_YellowPackage, (Point)this.m_ParentLayer.m_YellowChute[0]);
 							this.TransportToPoint(this.m_ParentLayer.m_YellowPackage, (Point)this.m_ParentLayer.m_YellowChute[0]);
 						}
 						this.ChangeCounter(Counter.CanAccessInventory, CounterOperation.SetToMinimum);
